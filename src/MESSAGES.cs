@@ -1,0 +1,9 @@
+namespace QuabeNix
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class MESSAGES
+    {
+    }
+}
