@@ -9,7 +9,6 @@ using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
-using XNAGrafx;
 #endregion
 
 namespace QuabeNix
@@ -475,15 +474,15 @@ namespace QuabeNix
 
         /// <summary>
         /// Renders particles and lightning additively into rt, then exposes the result as tex for
-        /// later compositing. The render target must be reset to null before GetTexture. rt and
+        /// later compositing. The render target must be reset to null before rt is used as a texture. rt and
         /// screenManager must be set before the first call.
         /// </summary>
         public static void Draw(SpriteBatch sb)
         {
 
-            screenManager.GraphicsDevice.SetRenderTarget(0, rt);
+            screenManager.GraphicsDevice.SetRenderTarget(rt);
             screenManager.GraphicsDevice.Clear(Color.Black);
-            sb.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            sb.Begin(SpriteSortMode.Deferred, BlendState.Additive);
             foreach (Particle particle in particles)
             {
                 if (!particle.IsIdle)
@@ -508,8 +507,8 @@ namespace QuabeNix
                 }
             }
             sb.End();
-            screenManager.GraphicsDevice.SetRenderTarget(0, null);
-            tex = rt.GetTexture();
+            screenManager.GraphicsDevice.SetRenderTarget(null);
+            tex = rt;
         }
 
         /// <summary>

@@ -215,9 +215,9 @@ namespace QuabeNix
             // A 3-pixel line in the given colour is drawn first and a 1-pixel white core over it,
             // with the white keeping the colour's alpha so the bolt fades as one piece.
             drawLine(sb, origin, middle, 3, col);
-            drawLine(sb, origin, middle, 1, new Color(255, 255, 255, col.A));
+            drawLine(sb, origin, middle, 1, new Color(255, 255, 255, (int)col.A));
             drawLine(sb, middle, dest, 3, col);
-            drawLine(sb, middle, dest, 1, new Color(255, 255, 255, col.A));
+            drawLine(sb, middle, dest, 1, new Color(255, 255, 255, (int)col.A));
 
         }
         /// <summary>

@@ -67,7 +67,7 @@ namespace QuabeNix
         public override void Draw(GameTime gameTime) {
 
             SpriteBatch sb = ScreenManager.SpriteBatch;
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Layers are drawn front first and back last, so with opaque textures at the same
             // origin the back layer ends up on top.

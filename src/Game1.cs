@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Net;
 using Microsoft.Xna.Framework.Storage;
 using System.Xml.Serialization;
 using System.IO.IsolatedStorage;
@@ -256,7 +255,7 @@ namespace QuabeNix
         protected override void Initialize()
         {
             mManager = new MusicManager();
-            screenManager.AddScreen(new Logo());
+            screenManager.AddScreen(new Logo(), null);
             base.Initialize();
         }
 
@@ -271,7 +270,7 @@ namespace QuabeNix
             Drawing.loadContent();
             particle = Content.Load<Texture2D>("particle");
             particle2 = Content.Load<Texture2D>("particle2");
-            myVertexDeclaration = new VertexDeclaration(GraphicsDevice, VertexPositionColor.VertexElements);            
+            myVertexDeclaration = VertexPositionColor.VertexDeclaration;            
         }
 
         /// <summary>
@@ -301,7 +300,7 @@ namespace QuabeNix
                 if (demoTimer > 360000 && !purchaseScreenShown)
                 {
                     purchaseScreenShown = true;
-                    screenManager.AddScreen(new purchaseScreen());
+                    screenManager.AddScreen(new purchaseScreen(), null);
                 }
             }
             

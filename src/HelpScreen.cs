@@ -121,13 +121,13 @@ namespace QuabeNix
                  	        // (3), dinosaur (4) and special gem (5) pages, and every page starts
                  	        // with curItem at 0. State 2 is never entered.
                  	        case 0:// choose from menu
-		        if (input.isNewDirectional(PUYO_DIRECTIONAL.PUYODIR_UP, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi))
+		        if (input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi))
 		        {
 			        if (curItem > 0)
 				        curItem--;
 		        }	
 
-		        if (input.isNewDirectional(PUYO_DIRECTIONAL.PUYODIR_DOWN, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi))
+		        if (input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi))
 		        {
 			        // The last menu entry can only be selected once gem 0 is unlocked; with a
 			        // 4-entry menu the cursor stops at index 2 while locked and at 3 once
@@ -184,14 +184,14 @@ namespace QuabeNix
 
                 // Both a fresh press and a held repeat move between the three gem pages, wrapping
                 // at either end.
-                if (input.isNewDirectional(PUYO_DIRECTIONAL.PUYODIR_LEFT, ControllingPlayer, out pi) ||	            input.IsRepeatingDirectional(PUYO_DIRECTIONAL.PUYODIR_LEFT, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) ||	            input.IsRepeatingDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
 		        {
 			        curItem--;
 			        if (curItem < 0)
 				        curItem = 2;
 		        }
 
-                if (input.isNewDirectional(PUYO_DIRECTIONAL.PUYODIR_RIGHT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(PUYO_DIRECTIONAL.PUYODIR_RIGHT, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
 		        {
 			        curItem++;
 			        if (curItem > 2)
@@ -207,19 +207,19 @@ namespace QuabeNix
 			        helpState = 0;
 			        curItem = 0;
 		        }
-                if (input.isNewDirectional(PUYO_DIRECTIONAL.PUYODIR_LEFT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(PUYO_DIRECTIONAL.PUYODIR_LEFT, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
 		        {
 			        curItem--;
 			        if (curItem < 0)
-				        curItem = Score.Achievement[(int)RereAchievement.PLAY_ALL_HUMANS] ? 17 : Score.maxColors - 1;
+				        curItem = Score.Achievement[4] ? 17 : Score.maxColors - 1;
 		        }
 
-                if (input.isNewDirectional(PUYO_DIRECTIONAL.PUYODIR_RIGHT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(PUYO_DIRECTIONAL.PUYODIR_RIGHT, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
 		        {
 			        curItem++;
                     // Same upper bound as the left wrap, so left and right stay symmetric; the
                     // arrays hold 18 entries, so the bound must not exceed index 17.
-                    if (curItem > (Score.Achievement[(int)RereAchievement.PLAY_ALL_HUMANS] ? 17 : Score.maxColors - 1))
+                    if (curItem > (Score.Achievement[4] ? 17 : Score.maxColors - 1))
 				        curItem = 0;
 		        }
 		        break;
@@ -236,7 +236,7 @@ namespace QuabeNix
 
         SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
-        spriteBatch.Begin();
+        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
         // The background is rotated about its centre at the middle of the 1280x720 screen and
         // scaled 2.7 times, so its corners stay off screen while it turns.
         spriteBatch.Draw(fondo, new Vector2(640, 360), new Rectangle(0, 0, (int)fondo.Width, (int)fondo.Height), Color.White, rot, new Vector2((int)fondo.Width / 2, (int)fondo.Height / 2), 2.7f,SpriteEffects.None, 0);
@@ -255,7 +255,7 @@ namespace QuabeNix
 	        case 0:
                 // The final HELP_MENU entry is hidden until the multiplier gem is unlocked, so the
                 // drawn list is one shorter while it is locked.
-                for (int x = 0; x < TEXT.HELP_MENU.Length - (Score.unlockedGems[(int)RereGemType.MULTIPLIER] ? 0 : 1); x++)
+                for (int x = 0; x < TEXT.HELP_MENU.Length - (Score.unlockedGems[0] ? 0 : 1); x++)
 		        {
                     // Entries are spaced 100 pixels apart and centred on y = 360 using the full
                     // menu length, so hiding the last entry leaves the rest in place; with 4

@@ -104,7 +104,7 @@ namespace QuabeNix
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
             byte fade = (byte)(TransitionAlpha);
 
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             // Only the top Yoffset pixels of the background are drawn, centred on a 1280x720
             // screen.
             sb.Draw(background, new Vector2(640 - background.Width / 2, 360 - background.Height / 2), new Rectangle(0, 0, background.Width, Yoffset), Color.White);
@@ -112,12 +112,12 @@ namespace QuabeNix
 
             if (ScreenState == ScreenState.Active)
             {
-                Drawing.drawAnchoredText(sb, ScreenManager.Font, "PAUSE", new Vector2(640, 180), Color.White, 1, anchors.CENTER);
+                Drawing.drawAnchoredText(sb, ScreenManager.Font, "PAUSE", new Vector2(640, 180), Color.White, 1, 4);
                 for (int i = 0; i < IGMENU.ITEMS.Count(); i++)
                 {
                     // Items are stacked around y = 435; entry 2 is greyed out unless the parent is
                     // the puzzle screen, and the selected item pulses by plus or minus 0.05.
-                    Drawing.drawAnchoredText(sb, ScreenManager.Font, IGMENU.ITEMS[i], new Vector2(640, 360 + 75 - ScreenManager.Font.MeasureString("HOLA").Y * (1 + IGMENU.ITEMS.Length) / 2 + ScreenManager.Font.MeasureString("HOLA").Y * i), parent.ToString() != "QuabeNix.PuyoScreen" && i == 2 ? Color.DarkGray : curItem == i ? Color.Yellow : Color.White, sizes[i] + (curItem == i ? (float)(Math.Sin(alpha) / 10 - 0.05f) : 0), anchors.CENTER);
+                    Drawing.drawAnchoredText(sb, ScreenManager.Font, IGMENU.ITEMS[i], new Vector2(640, 360 + 75 - ScreenManager.Font.MeasureString("HOLA").Y * (1 + IGMENU.ITEMS.Length) / 2 + ScreenManager.Font.MeasureString("HOLA").Y * i), parent.ToString() != "QuabeNix.PuyoScreen" && i == 2 ? Color.DarkGray : curItem == i ? Color.Yellow : Color.White, sizes[i] + (curItem == i ? (float)(Math.Sin(alpha) / 10 - 0.05f) : 0), 4);
                 }
             }
 
@@ -128,7 +128,7 @@ namespace QuabeNix
         {
             if (ScreenState == ScreenState.Active)
             {                PlayerIndex player;
-                if (input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out player) || input.isNewDirectional(Directions.DOWN, ControllingPlayer, out player))
+                if (input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out player) || input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out player))
                 {
                     // Restarting the pulse phase makes the newly selected item start its pulse
                     // from the same point.
@@ -137,7 +137,7 @@ namespace QuabeNix
                     // Selection wraps at both ends of the list.
                     if (curItem >= IGMENU.ITEMS.Count()) curItem = 0;
                 }
-                if (input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out player) || input.isNewDirectional(Directions.UP, ControllingPlayer, out player))
+                if (input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out player) || input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out player))
                 {
                     alpha = 0;
                     curItem--;

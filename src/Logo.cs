@@ -72,9 +72,9 @@ namespace QuabeNix
          {
             ScreenManager.GraphicsDevice.Clear(Color.White);
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             // Origin at the texture centre keeps the logo centred on 640,360 while size grows.
-            spriteBatch.Draw(logo,new Vector2(640,360) , new Rectangle(0, 0, logo.Width, logo.Height), new Color(255, 255, 255, alpha), 0, new Vector2(logo.Width / 2, logo.Height / 2), size, SpriteEffects.None, 0);
+            spriteBatch.Draw(logo,new Vector2(640,360) , new Rectangle(0, 0, logo.Width, logo.Height), new Color(255, 255, 255, (int)alpha), 0, new Vector2(logo.Width / 2, logo.Height / 2), size, SpriteEffects.None, 0);
             spriteBatch.End();
             base.Draw(gameTime);
          }

@@ -95,7 +95,7 @@ namespace QuabeNix
             // set sprite
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
             // begin
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(fondo, Vector2.Zero, Color.White);
 

@@ -135,7 +135,7 @@ namespace QuabeNix
             Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
 
             // Draw
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Centred on a fixed 1280x720 layout, not on the viewport size.
             spriteBatch.Draw(background, new Vector2(1280 / 2 - background.Width / 2, 720 / 2 - background.Height / 2), Color.White);

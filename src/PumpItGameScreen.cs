@@ -365,7 +365,7 @@ namespace QuabeNix
 
             ScreenManager.GraphicsDevice.Clear(Color.Black);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(sky, Vector2.Zero, Color.White);
             spriteBatch.Draw(background, Vector2.Zero, Color.White);
@@ -389,7 +389,7 @@ namespace QuabeNix
 
             // Additive blending makes the fire sprites brighten what is under them instead of
             // covering it.
-            spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
             spriteBatch.Draw(a_fire.texture, new Vector2(960, 360), a_fire.getCurrentModuleRect(fireAnimFrame), Color.White, 0f, new Vector2((a_fire.getModuleWidth() /2), (a_fire.getModuleHeight() /2)), 1f, SpriteEffects.None, 0.0f);
             spriteBatch.Draw(a_fire.texture, new Vector2(960 + a_fire.getModuleWidth(), 360), a_fire.getCurrentModuleRect(fireAnimFrame), Color.White, 0f, new Vector2((a_fire.getModuleWidth() / 2), (a_fire.getModuleHeight() / 2)), 1f, SpriteEffects.None, 0.0f);
             spriteBatch.Draw(a_fire.texture, new Vector2(960 + a_fire.getModuleWidth() * 2, 360), a_fire.getCurrentModuleRect(fireAnimFrame), Color.White, 0f, new Vector2((a_fire.getModuleWidth() / 2), (a_fire.getModuleHeight() / 2)), 1f, SpriteEffects.None, 0.0f);
@@ -399,21 +399,18 @@ namespace QuabeNix
 
             // The bloom pass runs inside the additive batch, so the actor layer is added over the
             // scene.
-            bloomEffect.Begin();
             
 
             foreach (EffectPass pass in bloomEffect.CurrentTechnique.Passes)
             {
-                pass.Begin();
-                // Parameters are set after pass.Begin. With Deferred sorting, the sprite is only
+                pass.Apply();
+                // Parameters are set after pass.Apply. With Deferred sorting, the sprite is only
                 // submitted at spriteBatch.End.
                 bloomEffect.Parameters["mag"].SetValue(0.002f);
                 bloomEffect.Parameters["hirange"].SetValue(true);
                 spriteBatch.Draw((Texture2D)ActorManager.tex, Vector2.Zero, Color.White);
-                pass.End();
             }
 
-            bloomEffect.End();
             
             
             

@@ -535,10 +535,10 @@ namespace QuabeNix
                 // The clouds are created only once per screen instance.
                 if (clouds.Count < 1)
                     for (int i = 0; i < 20; i++)
-                        clouds.Add(new Scroller(new Vector2(Game1.NextRandom(1280), Game1.NextRandom(180)), Vector2.UnitX * Game1.NextRandom() * 2.0f, new Animation(1, 1, 1, 30, cloud[Game1.NextRandom(cloud.Length)])));
+                        clouds.Add(new Scroller(new Vector2(Game1.NextRandom(1280), Game1.NextRandom(180)), Vector2.UnitX * (float)Game1.NextRandom() * 2.0f, new Animation(1, 1, 1, 30, cloud[Game1.NextRandom(cloud.Length)])));
 
                 background1 = content.Load<Texture2D>("waterBackground1");
-                rt = new RenderTarget2D(Game1.screenManager.GraphicsDevice, Game1.screenManager.GraphicsDevice.PresentationParameters.BackBufferWidth, Game1.screenManager.GraphicsDevice.PresentationParameters.BackBufferHeight, 1, SurfaceFormat.Color);
+                rt = new RenderTarget2D(Game1.screenManager.GraphicsDevice, Game1.screenManager.GraphicsDevice.PresentationParameters.BackBufferWidth, Game1.screenManager.GraphicsDevice.PresentationParameters.BackBufferHeight, false, SurfaceFormat.Color, DepthFormat.None);
                 water = content.Load<Texture2D>("water");
                 waterEffect = content.Load<Effect>("wave");
 
@@ -614,8 +614,8 @@ namespace QuabeNix
 
                     // These render targets are created only when the shared block loads, so a
                     // screen that skips the block leaves them null.
-                    rightChannel = new RenderTarget2D(ScreenManager.GraphicsDevice, 1280, 720, 0, SurfaceFormat.Color);
-                    leftChannel = new RenderTarget2D(ScreenManager.GraphicsDevice, 1280, 720, 0, SurfaceFormat.Color);
+                    rightChannel = new RenderTarget2D(ScreenManager.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None);
+                    leftChannel = new RenderTarget2D(ScreenManager.GraphicsDevice, 1280, 720, false, SurfaceFormat.Color, DepthFormat.None);
 
                     ficha = content.Load<Texture2D>("ficha");
                     a_ficha = new Animation(9, 7, 60, 30, ficha);
@@ -1436,7 +1436,7 @@ namespace QuabeNix
                         {
                             // On level types 6 and 2, walking dinos (apart from the listed types)
                             // move their velocity a second time each frame.
-                            if (!d.attacking && d.state == Fsm.WALKING && d.type != 12 && d.type != 7 && d.type != 5 && d.type != 10 && d.type != 16 && d.type != 19 && d.type != 18)
+                            if (!d.attacking && d.state == 0 && d.type != 12 && d.type != 7 && d.type != 5 && d.type != 10 && d.type != 16 && d.type != 19 && d.type != 18)
                                 d.Position += d.velocity;
                         }
                     }
@@ -1473,7 +1473,7 @@ namespace QuabeNix
                     {
                         // On level types 6 and 2, walking humans (apart from the listed types) get
                         // an extra step each frame.
-                        if (!u.attacking && u.state == Fsm.WALKING && u.type != 9 && u.type != 22 && u.type != 20 && u.type != 5 && u.type != 19 && u.type != 12 && u.type != 15)
+                        if (!u.attacking && u.state == 0 && u.type != 9 && u.type != 22 && u.type != 20 && u.type != 5 && u.type != 19 && u.type != 12 && u.type != 15)
                             u.Position += u.velocity;
                     }
                 }
@@ -2324,12 +2324,12 @@ namespace QuabeNix
                     spriteBatch.Draw(sky, Vector2.Zero, new Color((byte)dark_factor, (byte)dark_factor, (byte)dark_factor));
                     spriteBatch.Draw(mountain, Vector2.Zero, new Color((byte)dark_factor, (byte)dark_factor, (byte)dark_factor));
                     spriteBatch.End();
-                    spriteBatch.Begin(SpriteBlendMode.Additive);
+                    spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                     foreach (Particle p in ActorManager.backParticles)
                         spriteBatch.Draw(Game1.particle, p.Position, new Rectangle(0, 0, Game1.particle.Width, Game1.particle.Height), p.color, 0, new Vector2(Game1.particle.Width / 2, Game1.particle.Height / 2), new Vector2(p.size / 10, p.size / 7), 0, 0);
 
                     spriteBatch.End();
-                    spriteBatch.Begin();
+                    spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     spriteBatch.Draw(background, Vector2.Zero, new Color((byte)dark_factor, (byte)dark_factor, (byte)dark_factor));
 
                     break;
@@ -2340,43 +2340,40 @@ namespace QuabeNix
                         // The water texture is drawn into rt so the wave shader can sample it as
                         // one texture. The render target has to be restored to null before the
                         // result is drawn to the screen.
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, rt);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(rt);
                         Game1.screenManager.GraphicsDevice.Clear(Color.Black);
 
-                        spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
                         spriteBatch.Draw(water, Vector2.Zero, Color.White);
                         spriteBatch.End();
 
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, null);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(null);
 
                         Game1.screenManager.GraphicsDevice.Clear(new Color(0, 62, 105));
-                        spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.None);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
                         waterEffect.CurrentTechnique = waterEffect.Techniques["Wave"];
-                        waterEffect.Begin();
                         foreach (EffectPass pass in waterEffect.CurrentTechnique.Passes)
                         {
-                            pass.Begin();
+                            pass.Apply();
                             // fTimer is set inside each pass so the wave moves with m_timer.
                             waterEffect.Parameters["fTimer"].SetValue(m_timer);
-                            spriteBatch.Draw(rt.GetTexture(), new Rectangle(0, 720 - water.Height, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
-                            pass.End();
+                            spriteBatch.Draw(rt, new Rectangle(0, 720 - water.Height, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
                         }
-                        waterEffect.End();
                         spriteBatch.End();
 
-                        spriteBatch.Begin(SpriteBlendMode.Additive);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
                         spriteBatch.Draw(a_waterWaves.texture, new Vector2(0, 615), a_waterWaves.getCurrentModuleRect(waterFrame), new Color(50, 50, 50, 50), 0, Vector2.Zero, 1.25f, 0, 0);
 
                         spriteBatch.End();
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                         spriteBatch.Draw(background1, Vector2.Zero, Color.White);
                         spriteBatch.Draw(background, Vector2.Zero, Color.White);
                         spriteBatch.End();
                         // SpriteBatch is left open for Draw to keep drawing. Each case must finish
                         // with a Begin.
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     }
 
                     break;
@@ -2384,35 +2381,32 @@ namespace QuabeNix
                     {
                         spriteBatch.End();
                         Game1.screenManager.GraphicsDevice.Clear(Color.LightSkyBlue);
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, rt);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(rt);
                         Game1.screenManager.GraphicsDevice.Clear(Color.Black);
 
-                        spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
                         spriteBatch.Draw(water, Vector2.Zero, Color.White);
                         spriteBatch.End();
 
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, null);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(null);
 
                         Game1.screenManager.GraphicsDevice.Clear(new Color(82, 35, 84));
-                        spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.None);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
                         waterEffect.CurrentTechnique = waterEffect.Techniques["Wave"];
-                        waterEffect.Begin();
                         foreach (EffectPass pass in waterEffect.CurrentTechnique.Passes)
                         {
-                            pass.Begin();
+                            pass.Apply();
                             waterEffect.Parameters["fTimer"].SetValue(m_timer);
-                            spriteBatch.Draw(rt.GetTexture(), new Rectangle(0, 0, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
-                            pass.End();
+                            spriteBatch.Draw(rt, new Rectangle(0, 0, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
                         }
-                        waterEffect.End();
                         spriteBatch.End();
 
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                         spriteBatch.Draw(background1, Vector2.Zero, Color.White);
                         spriteBatch.Draw(background, Vector2.Zero, Color.White);
                         spriteBatch.End();
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     }
 
                     break;
@@ -2421,34 +2415,31 @@ namespace QuabeNix
                     {
                         spriteBatch.End();
                         Game1.screenManager.GraphicsDevice.Clear(Color.LightSkyBlue);
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, rt);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(rt);
                         Game1.screenManager.GraphicsDevice.Clear(Color.Black);
 
-                        spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
                         spriteBatch.Draw(water, Vector2.Zero, Color.White);
                         spriteBatch.End();
 
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, null);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(null);
 
                         Game1.screenManager.GraphicsDevice.Clear(new Color(15, 58, 77));
-                        spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.None);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
                         waterEffect.CurrentTechnique = waterEffect.Techniques["Wave"];
-                        waterEffect.Begin();
                         foreach (EffectPass pass in waterEffect.CurrentTechnique.Passes)
                         {
-                            pass.Begin();
+                            pass.Apply();
                             waterEffect.Parameters["fTimer"].SetValue(m_timer);
-                            spriteBatch.Draw(rt.GetTexture(), new Rectangle(0, 0, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
-                            pass.End();
+                            spriteBatch.Draw(rt, new Rectangle(0, 0, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
                         }
-                        waterEffect.End();
                         spriteBatch.End();
 
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                         spriteBatch.Draw(background, Vector2.Zero, Color.White);
                         spriteBatch.End();
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     }
 
                     break;
@@ -2458,40 +2449,37 @@ namespace QuabeNix
                         Game1.screenManager.GraphicsDevice.Clear(Color.Black);
                         spriteBatch.End();
                         Game1.screenManager.GraphicsDevice.Clear(Color.Red);
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, rt);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(rt);
                         Game1.screenManager.GraphicsDevice.Clear(Color.Black);
 
-                        spriteBatch.Begin(SpriteBlendMode.None, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Opaque);
                         spriteBatch.Draw(water, Vector2.Zero, Color.White);
                         spriteBatch.End();
 
-                        Game1.screenManager.GraphicsDevice.SetRenderTarget(0, null);
+                        Game1.screenManager.GraphicsDevice.SetRenderTarget(null);
 
                         Game1.screenManager.GraphicsDevice.Clear(new Color(13, 22, 102));
-                        spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.None);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
                         waterEffect.CurrentTechnique = waterEffect.Techniques["Wave"];
-                        waterEffect.Begin();
                         foreach (EffectPass pass in waterEffect.CurrentTechnique.Passes)
                         {
-                            pass.Begin();
+                            pass.Apply();
                             waterEffect.Parameters["fTimer"].SetValue(m_timer);
-                            spriteBatch.Draw(rt.GetTexture(), new Rectangle(0, 720 - water.Height, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
-                            pass.End();
+                            spriteBatch.Draw(rt, new Rectangle(0, 720 - water.Height, rt.Width, rt.Height), new Rectangle(0, 0, water.Width, water.Height), Color.White);
                         }
-                        waterEffect.End();
                         spriteBatch.End();
 
-                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                         spriteBatch.Draw(background, Vector2.Zero, Color.White);
                         spriteBatch.End();
 
-                        spriteBatch.Begin(SpriteBlendMode.Additive);
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                         foreach (Particle p in ActorManager.backParticles)
                             spriteBatch.Draw(Game1.particle, p.Position, new Rectangle(0, 0, Game1.particle.Width, Game1.particle.Height), p.color, 0, new Vector2(Game1.particle.Width / 2, Game1.particle.Height / 2), new Vector2(p.size / 10, p.size / 7), 0, 0);
 
                         spriteBatch.End();
-                        spriteBatch.Begin();
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     }
                     break;
                 default: break;
@@ -2539,7 +2527,7 @@ namespace QuabeNix
             {
                 try
                 {
-                    spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+                    spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                     if (doneLoading)
                     {
                         drawBackground(spriteBatch);
@@ -2588,19 +2576,16 @@ namespace QuabeNix
                                     default:
                                         spriteBatch.End();
                                         bnw.CurrentTechnique = bnw.Techniques["Shadow"];
-                                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-                                        bnw.Begin();
+                                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                                         foreach (EffectPass pass in bnw.CurrentTechnique.Passes)
                                         {
-                                            pass.Begin();
+                                            pass.Apply();
                                             // The shadow is the same frame flipped and squashed to
                                             // 30% height. Its y is kept at 300 or more.
                                             spriteBatch.Draw(actor.Anim.texture, new Vector2(actor.Position.X, Math.Max(actor.Position.Y + (actor.Anim.getModuleHeight() / 4), 300)), actor.Anim.getCurrentModuleRect(actor.Frame), Color.Green, 0, new Vector2(actor.Anim.getModuleWidth() / 2, actor.Anim.getModuleHeight()), new Vector2(1, 0.3f), SpriteEffects.FlipVertically, 0);
-                                            pass.End();
                                         }
-                                        bnw.End();
                                         spriteBatch.End();
-                                        spriteBatch.Begin();
+                                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                                         spriteBatch.Draw(actor.Anim.texture, actor.Position, actor.Anim.getCurrentModuleRect(actor.Frame), actor.color, 0, new Vector2(actor.Anim.getModuleWidth() / 2, actor.Anim.getModuleHeight()), 1, 0, 0);
 
@@ -2617,16 +2602,16 @@ namespace QuabeNix
                         if (currentLevelType == 6 || currentLevelType == 2)
                         {
                             spriteBatch.End();
-                            spriteBatch.Begin(SpriteBlendMode.Additive);
+                            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                             foreach (Particle p in ActorManager.frontParticles)
                                 spriteBatch.Draw(Game1.particle, p.Position, new Rectangle(0, 0, Game1.particle.Width, Game1.particle.Height), p.color, 0, new Vector2(Game1.particle.Width / 2, Game1.particle.Height / 2), new Vector2(p.size / 10, p.size / 7), 0, 0);
                             spriteBatch.End();
-                            spriteBatch.Begin();
+                            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
                         }
 
                         foreach (var hs in hitsMarks)
                             if (!hs.IsIdle)
-                                spriteBatch.Draw(dinoHit, hs.Position, new Rectangle(0, 0, dinoHit.Width, dinoHit.Height), new Color(255, 255, 255, (byte)hs.alpha), hs.Rotation, new Vector2(dinoHit.Width / 2, dinoHit.Height / 2), hs.size, 0, 0);
+                                spriteBatch.Draw(dinoHit, hs.Position, new Rectangle(0, 0, dinoHit.Width, dinoHit.Height), new Color(255, 255, 255, (int)(byte)hs.alpha), hs.Rotation, new Vector2(dinoHit.Width / 2, dinoHit.Height / 2), hs.size, 0, 0);
 
                         ActorManager.drawActors.Clear();
                         if (!PLAY_AS_DINOS || VS)
@@ -2643,19 +2628,16 @@ namespace QuabeNix
 
                         spriteBatch.End();
 
-                        spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
-                        bloomEffect.Begin();
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
                         foreach (EffectPass pass in bloomEffect.CurrentTechnique.Passes)
                         {
-                            pass.Begin();
+                            pass.Apply();
                             bloomEffect.Parameters["mag"].SetValue(0.002f);
                             bloomEffect.Parameters["hirange"].SetValue(true);
                             spriteBatch.Draw(ActorManager.tex, Vector2.Zero, Color.White);
-                            pass.End();
                         }
-                        bloomEffect.End();
                         spriteBatch.End();
-                        spriteBatch.Begin();
+                        spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                         for (int i = 0; i < ActorManager.messages.Count; i++)
                         {
@@ -2791,15 +2773,15 @@ namespace QuabeNix
                         // The red overlay grows as life drops. For example, life 30 gives alpha
                         // 200 - 60 = 140.
                         if (!VS && !PLAY_AS_DINOS && Score.playerLife < 40)
-                            spriteBatch.Draw(blood, Vector2.Zero, new Color(255, 0, 0, (byte)(200 - Score.playerLife * 2)));
+                            spriteBatch.Draw(blood, Vector2.Zero, new Color(255, 0, 0, (int)(byte)(200 - Score.playerLife * 2)));
 
                         if (!VS && PLAY_AS_DINOS && Score.dinoLife < 40)
-                            spriteBatch.Draw(blood, Vector2.Zero, new Color(255, 0, 0, (byte)(200 - Score.playerLife * 2)));
+                            spriteBatch.Draw(blood, Vector2.Zero, new Color(255, 0, 0, (int)(byte)(200 - Score.playerLife * 2)));
 
                         if (VS && Score.dinoLife < 40)
-                            spriteBatch.Draw(blood, new Vector2(640, 0), new Rectangle(blood.Width / 2, 0, blood.Width / 2, blood.Height), new Color(255, 0, 0, (byte)(200 - Score.playerLife * 2)), 0, Vector2.Zero, 1, 0, 0);
+                            spriteBatch.Draw(blood, new Vector2(640, 0), new Rectangle(blood.Width / 2, 0, blood.Width / 2, blood.Height), new Color(255, 0, 0, (int)(byte)(200 - Score.playerLife * 2)), 0, Vector2.Zero, 1, 0, 0);
                         if (VS && Score.playerLife < 40)
-                            spriteBatch.Draw(blood, new Vector2(0, 0), new Rectangle(0, 0, blood.Width / 2, blood.Height), new Color(255, 0, 0, (byte)(200 - Score.playerLife * 2)), 0, Vector2.Zero, 1, 0, 0);
+                            spriteBatch.Draw(blood, new Vector2(0, 0), new Rectangle(0, 0, blood.Width / 2, blood.Height), new Color(255, 0, 0, (int)(byte)(200 - Score.playerLife * 2)), 0, Vector2.Zero, 1, 0, 0);
                     }
                     else
                     {

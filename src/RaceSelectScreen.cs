@@ -176,7 +176,7 @@ namespace QuabeNix
         {
             SpriteBatch sb = ScreenManager.SpriteBatch;
 
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 			
             // The background is centred at 640,360 (the middle of a 1280x720 layout), scaled 2.7
             // times and turned by rot.

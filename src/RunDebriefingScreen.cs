@@ -83,7 +83,7 @@ namespace QuabeNix
 
             byte fade = TransitionAlpha;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(background, Vector2.Zero, Color.White);
             foreach (Scroller a in clouds)
             {

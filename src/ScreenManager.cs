@@ -129,8 +129,8 @@ namespace QuabeNix
             renderTarget = new RenderTarget2D(
                 this.GraphicsDevice,
                 this.GraphicsDevice.Viewport.Width,
-                this.GraphicsDevice.Viewport.Height, 1,
-                this.GraphicsDevice.DisplayMode.Format);
+                this.GraphicsDevice.Viewport.Height, false,
+                this.GraphicsDevice.DisplayMode.Format, DepthFormat.None);
             
             // Set before ActorManager.rt is created. Screens added after this point load content
             // immediately in AddScreen.
@@ -141,8 +141,8 @@ namespace QuabeNix
             ActorManager.rt = new RenderTarget2D(
             this.GraphicsDevice,
             this.GraphicsDevice.Viewport.Width,
-            this.GraphicsDevice.Viewport.Height, 1,
-            this.GraphicsDevice.DisplayMode.Format);
+            this.GraphicsDevice.Viewport.Height, false,
+            this.GraphicsDevice.DisplayMode.Format, DepthFormat.None);
         }
 
         /// <summary>

@@ -193,7 +193,7 @@ namespace QuabeNix
         {
             SpriteBatch sb = ScreenManager.SpriteBatch;
             ActorManager.Draw(sb);
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             sb.Draw(sky, Vector2.Zero, Color.White);
             sb.Draw(back2, new Vector2(0, 720 - back2.Height), Color.White);
             // Timer text as m:ss, with the seconds zero-padded. For example, 40000 ms gives "0:40"
@@ -247,7 +247,7 @@ namespace QuabeNix
                 if (!a.IsIdle)
                 {
                     if(a.type==0)
-                        sb.Draw(dinoHit, a.Position, new Rectangle(0, 0, dinoHit.Width, dinoHit.Height), new Color(255, 255, 255, (byte)a.alpha), a.Rotation, new Vector2(dinoHit.Width / 2, dinoHit.Height / 2), a.size, SpriteEffects.None, 0);
+                        sb.Draw(dinoHit, a.Position, new Rectangle(0, 0, dinoHit.Width, dinoHit.Height), new Color(255, 255, 255, (int)(byte)a.alpha), a.Rotation, new Vector2(dinoHit.Width / 2, dinoHit.Height / 2), a.size, SpriteEffects.None, 0);
                 }
             }
             sb.Draw(back1, new Vector2(1280 - back1.Width, 0), Color.White);

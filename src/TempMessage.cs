@@ -11,7 +11,7 @@ namespace QuabeNix
         int totalDuration;
         public bool isIdle;
         public string message;
-        public Microsoft.Xna.Framework.Graphics.Color color;
+        public Color color;
         public Vector2 position;
         public int delay;
         public int alpha = 255;
@@ -23,7 +23,7 @@ namespace QuabeNix
             totalDuration = duration;
             message = "";
             isIdle = true;
-            color = Microsoft.Xna.Framework.Graphics.Color.White;
+            color = Color.White;
             position = new Vector2(1280/2,720/2);
         }
         public TempMessage(string _msg, int _length)
@@ -33,10 +33,10 @@ namespace QuabeNix
             totalDuration = duration;
             message = _msg;
             isIdle = false;
-            color = Microsoft.Xna.Framework.Graphics.Color.White;
+            color = Color.White;
             position = new Vector2(1280 / 2, 720 / 2);
         }
-        public TempMessage(string _msg, int _length, Microsoft.Xna.Framework.Graphics.Color _col, Vector2 pos)
+        public TempMessage(string _msg, int _length, Color _col, Vector2 pos)
         {
             size = 1;
             duration = _length;
@@ -52,13 +52,13 @@ namespace QuabeNix
             totalDuration = duration;
             message = _msg;
             isIdle = false;
-            color =Microsoft.Xna.Framework.Graphics.Color.White;
+            color =Color.White;
             alpha = 255;
             size = 1;
             position = new Vector2(1280 / 2, 720 / 2);
             delay = _delay;
         }
-        public void newMessage(string _msg, int _length, Microsoft.Xna.Framework.Graphics.Color _col, Vector2 pos, int _delay)
+        public void newMessage(string _msg, int _length, Color _col, Vector2 pos, int _delay)
         {
             size = 1;
             duration = _length;

@@ -51,7 +51,7 @@ namespace QuabeNix
             byte fade = TransitionAlpha;
             ScreenManager.GraphicsDevice.Clear(Color.Black);
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             //Draw our components...
             spriteBatch.Draw(fondo,new Vector2(640,360),new Rectangle(0, 0, fondo.Width, fondo.Height),Color.White, rot,new Vector2(fondo.Width/2,fondo.Height/2),2.7f,SpriteEffects.None,0f);
@@ -65,9 +65,9 @@ namespace QuabeNix
             {
 
                 // Unearned trophies use alpha 100 out of 255 for plaque, cup and name alike.
-                spriteBatch.Draw(plaque, new Vector2(640, offset + posY), new Rectangle(0, 0, plaque.Width, plaque.Height), Score.Achievement[i] ? Color.White : new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 100), 0, new Vector2(plaque.Width / 2, plaque.Height / 2), 1, SpriteEffects.None, 0);
-                spriteBatch.Draw(trophy, new Vector2(320, offset + posY), new Rectangle(0, 0, trophy.Width, trophy.Height), Score.Achievement[i] ? Color.White : new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 100), 0, new Vector2(trophy.Width / 2, trophy.Height / 2), 1, SpriteEffects.None, 0);
-                spriteBatch.DrawString(ScreenManager.Font, TEXT.ACHIEVE_NAMES[i], new Vector2(320+trophy.Width, offset + posY), Score.Achievement[i] ? Color.White : new Microsoft.Xna.Framework.Graphics.Color(255, 255, 255, 100), 0, new Vector2(0,ScreenManager.Font.MeasureString("A").Y/2), 1, SpriteEffects.None, 0);
+                spriteBatch.Draw(plaque, new Vector2(640, offset + posY), new Rectangle(0, 0, plaque.Width, plaque.Height), Score.Achievement[i] ? Color.White : new Color(255, 255, 255, 100), 0, new Vector2(plaque.Width / 2, plaque.Height / 2), 1, SpriteEffects.None, 0);
+                spriteBatch.Draw(trophy, new Vector2(320, offset + posY), new Rectangle(0, 0, trophy.Width, trophy.Height), Score.Achievement[i] ? Color.White : new Color(255, 255, 255, 100), 0, new Vector2(trophy.Width / 2, trophy.Height / 2), 1, SpriteEffects.None, 0);
+                spriteBatch.DrawString(ScreenManager.Font, TEXT.ACHIEVE_NAMES[i], new Vector2(320+trophy.Width, offset + posY), Score.Achievement[i] ? Color.White : new Color(255, 255, 255, 100), 0, new Vector2(0,ScreenManager.Font.MeasureString("A").Y/2), 1, SpriteEffects.None, 0);
                 // Each row takes the plaque height plus 20 pixels of spacing.
                 offset += plaque.Height + 20;
                
@@ -130,11 +130,11 @@ namespace QuabeNix
 
             // Direction is read as held rather than newly pressed; releasing it clears both flags
             // and stops the scroll.
-            if (canGoDown && input.isDirectional((int)Directions.DOWN,ControllingPlayer,out playerIndex)){
+            if (canGoDown && input.isDirectional((int)DIRECTION.DOWN,ControllingPlayer,out playerIndex)){
                 movingDown = true;
                 Console.WriteLine("going down");
 
-            }else if (posY < 0 && input.isDirectional((int)Directions.UP, ControllingPlayer, out playerIndex)){
+            }else if (posY < 0 && input.isDirectional((int)DIRECTION.UP, ControllingPlayer, out playerIndex)){
                 movingUp = true;
                 Console.WriteLine("going up");
 

@@ -112,7 +112,7 @@ namespace QuabeNix
         public override void HandleInput(InputState input)
         {
             // Either controller may move the cursor; passing null accepts input from any player.
-            if (input.isNewDirectional((int)Directions.LEFT, null, out pi))
+            if (input.isNewDirectional((int)DIRECTION.LEFT, null, out pi))
             {
                 if (curItem > 0){
                     curItem--;
@@ -127,7 +127,7 @@ namespace QuabeNix
                 
                 
             }
-            if (input.isNewDirectional((int)Directions.RIGHT, null, out pi))
+            if (input.isNewDirectional((int)DIRECTION.RIGHT, null, out pi))
             {
                 // Stops at the last unlocked scene as well as the end of the array.
                 if (curItem < scenes.Length - 1 && curItem<maxScene)
@@ -202,7 +202,7 @@ namespace QuabeNix
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(fondo, new Vector2(640, 360), new Rectangle(0, 0, fondo.Width, fondo.Height), Color.White, rot, new Vector2(fondo.Width / 2, fondo.Height / 2), 2.7f, SpriteEffects.None, 0f);
 
             spriteBatch.DrawString(ScreenManager.Font, "Select Location", new Vector2(640, 90), Color.Yellow, 0, ScreenManager.Font.MeasureString("Select Location") / 2, 1f, SpriteEffects.None, 0);

@@ -287,7 +287,7 @@ namespace QuabeNix
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             // The background is drawn around its centre at 2.7x scale and turned by rot, which
             // Update keeps increasing.
             spriteBatch.Draw(fondo, new Vector2(640, 360), new Rectangle(0, 0, fondo.Width, fondo.Height), Color.White, rot, new Vector2(fondo.Width / 2, fondo.Height / 2), 2.7f, SpriteEffects.None, 0);

@@ -104,7 +104,7 @@ namespace QuabeNix
                                                     viewport.Height);
 
             byte fade = TransitionAlpha;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(background, Vector2.Zero, Color.White);
             foreach (Scroller cloud in clouds)
             {
@@ -112,7 +112,7 @@ namespace QuabeNix
             }
             spriteBatch.End();
             // Particles are drawn additively between the background pass and the foreground pass.
-            spriteBatch.Begin(SpriteBlendMode.Additive);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
             foreach(Particle p in ActorManager.particles)
             {
                 if (!p.IsIdle)
@@ -121,7 +121,7 @@ namespace QuabeNix
                 }
             }
             spriteBatch.End();
-            spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(front, Vector2.Zero, Color.White);
             spriteBatch.DrawString(ScreenManager.Font, "SUCCESS!", new Vector2(640 - ScreenManager.Font.MeasureString("SUCCESS!").X*1.5f / 2, 140+ScreenManager.Font.MeasureString("HOLA").Y*0), new Color(120, 0, 0), 0, Vector2.Zero, 1.5f, SpriteEffects.None, 0);
             // Below level 50 the human text is shown; from 50 upward it is the dino text.

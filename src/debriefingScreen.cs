@@ -70,7 +70,7 @@ namespace QuabeNix
                 
 
             
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(background, Vector2.Zero, Color.White);
             foreach (Scroller s in clouds) { spriteBatch.Draw(s.Anim.texture, s.Position , Color.White); }
             spriteBatch.Draw(front, Vector2.Zero, Color.White);

@@ -80,7 +80,7 @@ namespace QuabeNix
 
             // Score.time is in milliseconds and is shown in whole seconds.
             if (counter[4] < (int)Score.time / 1000) counter[4]++;
-            sb.Begin();
+            sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             sb.Draw(background, Vector2.Zero, Color.White);
             foreach (Scroller c in clouds)
                 sb.Draw(c.Anim.texture, c.Position, Color.White);

@@ -200,7 +200,7 @@ namespace QuabeNix
 
 
 
-         spriteBatch.Begin();
+         spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 
          spriteBatch.Draw(fondo, new Vector2(640, 360), new Rectangle?(new Rectangle(0, 0, fondo.Width, fondo.Height)),

@@ -70,7 +70,7 @@ namespace QuabeNix
             float alpha = TransitionAlpha;
 
             // Draw
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(background, Vector2.Zero, Color.White);
 

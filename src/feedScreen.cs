@@ -404,7 +404,7 @@ namespace QuabeNix
          ScreenManager.GraphicsDevice.Clear(new Color(184, 243, 255));
 
 
-         spriteBatch.Begin();
+         spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
          if(!foodReleased)
          spriteBatch.Draw(food, Tipito.Position - 80 * Vector2.UnitY, 
@@ -506,13 +506,12 @@ namespace QuabeNix
 
 
          // Additive pass that draws the bloom-processed ActorManager texture over the whole scene.
-         spriteBatch.Begin(SpriteBlendMode.Additive, SpriteSortMode.Deferred, SaveStateMode.SaveState);
+         spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.Additive);
 
-         bloomEffect.Begin();
 
          foreach (EffectPass pass in bloomEffect.CurrentTechnique.Passes)
          {
-            pass.Begin();
+            pass.Apply();
 
             bloomEffect.Parameters["mag"].SetValue(.002f);
             bloomEffect.Parameters["hirange"].SetValue(true);
@@ -521,9 +520,7 @@ namespace QuabeNix
             spriteBatch.Draw(ActorManager.tex, Vector2.Zero, Color.White);
             
 
-            pass.End();
          }
-         bloomEffect.End();
 
          spriteBatch.End();
 

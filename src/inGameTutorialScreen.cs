@@ -82,7 +82,7 @@ namespace QuabeNix
 
             base.Draw(gameTime);
             SpriteBatch spriteBatch = this.ScreenManager.SpriteBatch;
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             if (doneLoading)
             {

@@ -224,48 +224,44 @@ namespace QuabeNix
                 Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
                 Rectangle fullscreen = new Rectangle(0, 0, viewport.Width, viewport.Height);
                 byte fade = TransitionAlpha;
-                ScreenManager.GraphicsDevice.Clear(new Microsoft.Xna.Framework.Graphics.Color(15, 140, 186));
+                ScreenManager.GraphicsDevice.Clear(new Color(15, 140, 186));
 
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend,
+                spriteBatch.Begin(
                     SpriteSortMode.Deferred,
-                    SaveStateMode.SaveState);
+                    BlendState.NonPremultiplied);
 
 
                 //backgrounds
-                spriteBatch.Draw(background[0], Microsoft.Xna.Framework.Vector2.Zero, Microsoft.Xna.Framework.Graphics.Color.White);
+                spriteBatch.Draw(background[0], Microsoft.Xna.Framework.Vector2.Zero, Color.White);
 
-                spriteBatch.Draw(nightBackground, Microsoft.Xna.Framework.Vector2.Zero, new Color(255, 255, 255, (byte)(nightPercentaje * 255)));
+                spriteBatch.Draw(nightBackground, Microsoft.Xna.Framework.Vector2.Zero, new Color(255, 255, 255, (int)(byte)(nightPercentaje * 255)));
 
-                spriteBatch.Draw(stars, new Vector2(640, 200), new Rectangle(0, 0, stars.Width, stars.Height), new Color(255, 255, 255, (byte)(255 * nightPercentaje)), rot, new Vector2(stars.Width / 2, stars.Height / 2), 1.5f, SpriteEffects.None, 0);
+                spriteBatch.Draw(stars, new Vector2(640, 200), new Rectangle(0, 0, stars.Width, stars.Height), new Color(255, 255, 255, (int)(byte)(255 * nightPercentaje)), rot, new Vector2(stars.Width / 2, stars.Height / 2), 1.5f, SpriteEffects.None, 0);
 
-                spriteBatch.Draw(moon, new Vector2(900 + (dayState < 0 ? -1 : 1) * 100 * (1 - nightPercentaje), 320 * (1 - nightPercentaje) * (1 - nightPercentaje)), Microsoft.Xna.Framework.Graphics.Color.White);
+                spriteBatch.Draw(moon, new Vector2(900 + (dayState < 0 ? -1 : 1) * 100 * (1 - nightPercentaje), 320 * (1 - nightPercentaje) * (1 - nightPercentaje)), Color.White);
 
                 Plano.CurrentTechnique = Plano.Techniques["Night"];
                 spriteBatch.End();
 
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend,
+                spriteBatch.Begin(
                     SpriteSortMode.Deferred,
-                    SaveStateMode.SaveState);
-                Plano.Begin();
+                    BlendState.NonPremultiplied);
                 foreach (Microsoft.Xna.Framework.Graphics.EffectPass pass in Plano.CurrentTechnique.Passes)
                 {
-                    pass.Begin();
+                    pass.Apply();
 
-                    spriteBatch.Draw(background[1], new Microsoft.Xna.Framework.Vector2(0, 720 - background[1].Height), Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(background[1], new Microsoft.Xna.Framework.Vector2(0, 720 - background[1].Height), Color.White);
 
-                    pass.End();
                 }
-                Plano.End();
                 spriteBatch.End();
 
                 Plano.CurrentTechnique = Plano.Techniques["Plano"];
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend,
+                spriteBatch.Begin(
                     SpriteSortMode.Deferred,
-                    SaveStateMode.SaveState);
-                Plano.Begin();
+                    BlendState.NonPremultiplied);
                 foreach (Microsoft.Xna.Framework.Graphics.EffectPass pass in Plano.CurrentTechnique.Passes)
                 {
-                    pass.Begin();
+                    pass.Apply();
 
                     //dinos
                     foreach (Actor a in dinos)
@@ -281,61 +277,56 @@ namespace QuabeNix
 
                         for (int j = 0; j < 3; j++)
                         {
-                            spriteBatch.Draw(a_tree[i].texture, palmPosition[i, j], a_tree[i].getCurrentModuleRect(treeFrame % a_tree[i].count), Microsoft.Xna.Framework.Graphics.Color.White, 0, new Vector2(a_tree[i].getModuleWidth() / 2, a_tree[i].getModuleHeight()), .7f, SpriteEffects.None, 0);
+                            spriteBatch.Draw(a_tree[i].texture, palmPosition[i, j], a_tree[i].getCurrentModuleRect(treeFrame % a_tree[i].count), Color.White, 0, new Vector2(a_tree[i].getModuleWidth() / 2, a_tree[i].getModuleHeight()), .7f, SpriteEffects.None, 0);
 
                         }
                     }
-                    pass.End();
                 }
-                Plano.End();
                 Plano.CurrentTechnique = Plano.Techniques["Night"];
                 spriteBatch.End();
-                spriteBatch.Begin(SpriteBlendMode.AlphaBlend,
+                spriteBatch.Begin(
                     SpriteSortMode.Deferred,
-                    SaveStateMode.SaveState);
+                    BlendState.NonPremultiplied);
 
-                Plano.Begin();
                 foreach (Microsoft.Xna.Framework.Graphics.EffectPass pass in Plano.CurrentTechnique.Passes)
                 {
-                    pass.Begin();
+                    pass.Apply();
                     Plano.Parameters["nightPercent"].SetValue(nightPercentaje);
                     //--------night object-----------------------------
 
                     //background with the palm trees
                     for (int i = 0; i < a_tree.Length; i++)
                     {
-                        spriteBatch.Draw(a_tree[i].texture, new Vector2(120 * i + 120, palmPosition[i, i].Y), a_tree[i].getCurrentModuleRect(treeFrame % a_tree[i].count), Microsoft.Xna.Framework.Graphics.Color.DarkGray, 0, new Vector2(a_tree[i].getModuleWidth() / 2, a_tree[i].getModuleHeight()), 1f, SpriteEffects.None, 0);
+                        spriteBatch.Draw(a_tree[i].texture, new Vector2(120 * i + 120, palmPosition[i, i].Y), a_tree[i].getCurrentModuleRect(treeFrame % a_tree[i].count), Color.DarkGray, 0, new Vector2(a_tree[i].getModuleWidth() / 2, a_tree[i].getModuleHeight()), 1f, SpriteEffects.None, 0);
                     }
 
-                    spriteBatch.Draw(background[3], new Vector2(0, 390), Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(background[3], new Vector2(0, 390), Color.White);
                     //------------------------------------
 
-                    spriteBatch.Draw(background[2], new Microsoft.Xna.Framework.Vector2(0, 720 - background[2].Height), Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(background[2], new Microsoft.Xna.Framework.Vector2(0, 720 - background[2].Height), Color.White);
 
                     //flowers
                     for (int i = 0; i < MENU_FLOWERS.POSITIONS.Length; i++)
                     {
                         for (int j = 0; j < MENU_FLOWERS.POSITIONS[i].Length; j++)
                         {
-                            spriteBatch.Draw(a_tallos[i].texture, MENU_FLOWERS.POSITIONS[i][j], a_tallos[i].getCurrentModuleRect((flowerFrame + j * i * 12) % a_tallos[i].count), Microsoft.Xna.Framework.Graphics.Color.White);
-                            spriteBatch.Draw(a_flowers[i].texture, MENU_FLOWERS.POSITIONS[i][j], a_flowers[i].getCurrentModuleRect((flowerFrame + j * i * 12) % a_flowers[i].count), Microsoft.Xna.Framework.Graphics.Color.Red);
+                            spriteBatch.Draw(a_tallos[i].texture, MENU_FLOWERS.POSITIONS[i][j], a_tallos[i].getCurrentModuleRect((flowerFrame + j * i * 12) % a_tallos[i].count), Color.White);
+                            spriteBatch.Draw(a_flowers[i].texture, MENU_FLOWERS.POSITIONS[i][j], a_flowers[i].getCurrentModuleRect((flowerFrame + j * i * 12) % a_flowers[i].count), Color.Red);
                         }
                     }
                     //egg in the middle        
-                    spriteBatch.Draw(eggs[curItem], new Vector2(650, 200), Microsoft.Xna.Framework.Graphics.Color.White);
-                    spriteBatch.Draw(crack[curItem], new Vector2(650 + crackRectangle.X, 200 + crackRectangle.Y), crackRectangle, Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(eggs[curItem], new Vector2(650, 200), Color.White);
+                    spriteBatch.Draw(crack[curItem], new Vector2(650 + crackRectangle.X, 200 + crackRectangle.Y), crackRectangle, Color.White);
 
-                    spriteBatch.Draw(title, new Vector2(96, 54), Microsoft.Xna.Framework.Graphics.Color.White);
+                    spriteBatch.Draw(title, new Vector2(96, 54), Color.White);
 
-                    pass.End();
                 }
 
-                Plano.End();
 
                 spriteBatch.End();
 
                 //message
-                spriteBatch.Begin();
+                spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
                 for (int i = 0; i < ActorManager.messages.Count; i++)
                 {
@@ -452,36 +443,36 @@ namespace QuabeNix
             {
                 int newDir = -1;
 
-                if (input.isDirectional(Direction.L, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
                 {
                     newDir = 3;
                 }
-                if (input.isDirectional(Direction.R, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
                 {
                     newDir = 1;
                 }
-                if (input.isDirectional(Direction.D, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.DOWN, ControllingPlayer, out pi))
                 {
                     newDir = 0;
                 }
-                if (input.isDirectional(Direction.U, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.UP, ControllingPlayer, out pi))
                 {
                     newDir = 6;
                 }
-                if (input.isDirectional(Direction.UL, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.TOP_LEFT, ControllingPlayer, out pi))
                 {
                     newDir = 4;
                 }
-                if (input.isDirectional(Direction.UR, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.TOP_RIGHT, ControllingPlayer, out pi))
                 {
                     newDir = 5;
                 }
 
-                if (input.isDirectional(Direction.DL, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.BOTTOM_LEFT, ControllingPlayer, out pi))
                 {
                     newDir = 1;
                 }
-                if (input.isDirectional(Direction.DR, ControllingPlayer, out pi))
+                if (input.isDirectional(DIRECTION.BOTTOM_RIGHT, ControllingPlayer, out pi))
                 {
                     newDir = 0;
                 }

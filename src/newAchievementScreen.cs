@@ -30,7 +30,7 @@ namespace QuabeNix
             float alpha = TransitionAlpha;
 
             // Frame counter runs on real time in Draw, at one step per 30 ms or more.
-            animTimer += gameTime.ElapsedRealTime.Milliseconds;
+            animTimer += gameTime.ElapsedGameTime.Milliseconds;
             if (animTimer > 30)
             {
                 animTimer = 0;
@@ -38,7 +38,7 @@ namespace QuabeNix
             }
             
             // Draw
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(background, new Vector2(1280 / 2 - background.Width / 2, 720 / 2 - background.Height / 2 + Yoffset), Color.White);
             spriteBatch.DrawString(ScreenManager.Font, "YOU HAVE EARNED A NEW TROPHY!", new Vector2(1280 / 2, 120+Yoffset), new Color(0, 65, 71), 0, ScreenManager.Font.MeasureString("YOU HAVE EARNED A NEW TROPHY!") / 2, 0.5f, SpriteEffects.None, 0);

@@ -43,7 +43,7 @@ namespace QuabeNix
             byte fade = TransitionAlpha;
             // The frame counter advances on real time rather than game time, so the animation
             // keeps running even when the game is paused underneath.
-            animTimer += gameTime.ElapsedRealTime.Milliseconds;
+            animTimer += gameTime.ElapsedGameTime.Milliseconds;
 
             // Advances one frame about every 30 ms. Any leftover time is dropped when the timer
             // resets.
@@ -53,7 +53,7 @@ namespace QuabeNix
                 frame++;
             }
             
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // Positions are fixed to a 1280x720 layout and do not use the viewport size.
             spriteBatch.Draw(background, new Vector2(1280 / 2 - background.Width / 2, 720 / 2 - background.Height / 2 + Yoffset), Color.White);

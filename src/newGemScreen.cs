@@ -55,7 +55,7 @@ namespace QuabeNix
 
             // Advances the stone animation one frame per 30 ms or more of real time, measured here
             // in Draw rather than Update.
-            this.animTimer += gameTime.ElapsedRealTime.Milliseconds;
+            this.animTimer += gameTime.ElapsedGameTime.Milliseconds;
 
             if (this.animTimer > 30)
             {
@@ -64,7 +64,7 @@ namespace QuabeNix
             }
             
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(background, new Vector2(640-background.Width/2,360-background.Height/2 + Yoffset), Color.White);
 

@@ -66,7 +66,7 @@ namespace QuabeNix
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
            
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
 
             // Centred on a 1280x720 screen using the texture's own size.

@@ -32,13 +32,13 @@ namespace QuabeNix
             float ratio = this.TransitionAlpha;
             // The animation advances in Draw using real time, not in Update. The frame counter
             // keeps growing, so every use takes it modulo the animation's frame count.
-            animTimer += gameTime.ElapsedRealTime.Milliseconds;
+            animTimer += gameTime.ElapsedGameTime.Milliseconds;
             if(animTimer>30)
             {
                 animTimer = 0;
                 frame++;
             }
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(background, new Vector2(640 - background.Width / 2, 360 - background.Height / 2+Yoffset), Color.White);
             spriteBatch.DrawString(ScreenManager.Font, "YOU HAVE UNLOCKED A NEW CAVEMAN!", new Vector2(1280 / 2, 120+Yoffset), new Color(0,65,71), 0, ScreenManager.Font.MeasureString("YOU HAVE UNLOCKED A NEW CAVEMAN!") / 2, 0.5f, SpriteEffects.None, 0);
             spriteBatch.DrawString(ScreenManager.Font, TEXT.HUMAN_DESCRIP[_unit], new Vector2(1280/2, 540 + Yoffset), new Color(0, 65, 71), 0, ScreenManager.Font.MeasureString(TEXT.HUMAN_DESCRIP[_unit])/2, 0.5f, SpriteEffects.None, 0);

@@ -27,7 +27,7 @@ namespace QuabeNix
             float alpha = TransitionAlpha;
 
             // Draw
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(buyBackground, new Vector2(1280 / 2 - buyBackground.Width / 2, 720 / 2 - buyBackground.Height / 2), Color.White);
             Drawing.drawAnchoredText(spriteBatch, ScreenManager.Font, "This is the trial version..\nPlease consider buying the game.\nThe full version includes 60 levels,\n36 units, playing as dinosaurs or\ncavemen, and 12 minigames.\nThanks for your support!", new Vector2(1280 / 2, 360), Color.Yellow, 0.8f, 4);

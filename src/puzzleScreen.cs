@@ -348,7 +348,7 @@ namespace QuabeNix
 
             SpriteBatch spriteBatch = ScreenManager.SpriteBatch;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             //Draw the background (3 layers)
             for (int i = 2; i >= 0; i--)

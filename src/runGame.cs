@@ -319,7 +319,7 @@ namespace QuabeNix
         {
             SpriteBatch b = ScreenManager.SpriteBatch;
             ScreenManager.GraphicsDevice.Clear(Color.Black);
-            b.Begin();
+            b.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             // The sky is stretched to the full 1280x720 screen whatever its texture size.
             b.Draw(sky, new Rectangle(0, 0, 1280, 720), new Rectangle(0, 0, sky.Width, sky.Height), Color.White);
@@ -402,7 +402,7 @@ namespace QuabeNix
         public override void Draw(GameTime gameTime)
         {
             SpriteBatch b = ScreenManager.SpriteBatch;
-            b.Begin();
+            b.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             b.Draw(fondo, new Vector2(640 - fondo.Width / 2, 360 - fondo.Height / 2), Color.White);
             b.DrawString(ScreenManager.Font, "You Sure?", new Vector2(640, 360) - ScreenManager.Font.MeasureString("You Sure?") / 2, Color.White);
             Drawing.drawSoftKeys(b, "Cancel", "Yes");

@@ -96,7 +96,7 @@ namespace QuabeNix
 
             byte fade = TransitionAlpha;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
             spriteBatch.Draw(background, Vector2.Zero, Color.White);
 

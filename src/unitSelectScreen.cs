@@ -166,7 +166,7 @@ namespace QuabeNix
             Rectangle titleSafeArea = new Rectangle(0, 0, viewport.Width, viewport.Height);
             float ratio = this.TransitionAlpha;
 
-            spriteBatch.Begin();
+            spriteBatch.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
             spriteBatch.Draw(fondo, new Vector2(1280/2,720/2),new Rectangle(0,0,fondo.Width,fondo.Height),Color.White,rot, new  Vector2(fondo.Width/2,fondo.Height/2), 2.7f, SpriteEffects.None, 0f);
             spriteBatch.DrawString(ScreenManager.Font, "CHOOSE YOUR TRIBE", new Vector2(1280-620, 54) - ScreenManager.Font.MeasureString("CHOOSE YOUR TRIBE") / 2, Color.Yellow);
             for (int i = 0; i < 3; i++)

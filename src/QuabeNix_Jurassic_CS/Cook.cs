@@ -1,6 +1,6 @@
 using Microsoft.Xna.Framework;
 
-namespace QuabeNix_Jurassic_CS
+namespace QuabeNix
 {
 	/// <summary>
 	/// A unit that walks, then stops to play its attack animation and drop a food unit.

@@ -2,7 +2,7 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 
-namespace QuabeNix_Jurassic_CS
+namespace QuabeNix
 {
 	/// <summary>
 	/// A flying dinosaur that carries one rock, drops it once on an approaching enemy, and then
