@@ -54,7 +54,7 @@ namespace QuabeNix
 
         /// <summary>
         /// newDinoScreen reads this table through the unit index, and its texture is loaded as
-        /// "DINO" + (index+1) + "walk". Row order must match those texture numbers.
+        /// "dino" + (index+1) + "walk". Row order must match those texture numbers.
         /// </summary>
         public static int[,] DINO_WALK_ANIM = new int[,] { { 9, 7, 61, 30 }, { 9, 7, 60, 30 },  //quetz, igu
                                                            { 9, 7, 61, 30 }, { 9, 7, 60, 30 },  //gal, quet

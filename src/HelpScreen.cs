@@ -52,12 +52,12 @@ namespace QuabeNix
             ficha = content.Load<Texture2D>("ficha");
             a_ficha = new Animation(9, 7, 60, 30, ficha);
 
-            // Human and dinosaur assets are numbered from 1 ("h1walk", "dino1walk"), while array
+            // Human and dinosaur assets are numbered from 1 ("H1walk", "dino1walk"), while array
             // slots start at 0; each ANIMATION row gives the four constructor arguments for that
             // unit.
             for ( int x = 0; x < 18; x++)
             {
-                humanWalkAnim[x] = content.Load<Texture2D>("h" + (x + 1) + "walk");
+                humanWalkAnim[x] = content.Load<Texture2D>("H" + (x + 1) + "walk");
 		        a_humanWalkAnim[x] = new Animation(ANIMATION.HUMAN_WALK_ANIM[x,0], ANIMATION.HUMAN_WALK_ANIM[x,1], ANIMATION.HUMAN_WALK_ANIM[x,2], ANIMATION.HUMAN_WALK_ANIM[x,3], humanWalkAnim[x]);
 	
 		        dinoWalkAnim[x] = content.Load<Texture2D>("dino" + (x + 1) + "walk");

@@ -116,7 +116,7 @@ namespace QuabeNix
             background = content.Load<Texture2D>("pumpitgame/background");
             sky = content.Load<Texture2D>("pumpitgame/sky");
 
-            rainDancer = content.Load<Texture2D>("h6attack");
+            rainDancer = content.Load<Texture2D>("H6attack");
             a_rainDancer = new Animation(8, 6, 46, 33, rainDancer);
 
             bloomEffect = content.Load<Effect>(@"bloom");

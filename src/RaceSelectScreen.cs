@@ -33,7 +33,7 @@ namespace QuabeNix
             controler = content.Load<Texture2D>("screens/race select/control");
 
             dino = content.Load<Texture2D>("dino1walk");
-            human = content.Load<Texture2D>("h1walk");
+            human = content.Load<Texture2D>("H1walk");
 			
             base.LoadContent();
         }

@@ -90,7 +90,7 @@ namespace QuabeNix
             }
               
             #region loaddad
-            aim = content.Load<Texture2D>("LLR");
+            aim = content.Load<Texture2D>("llr");
             a_aim = new Animation(2,2,4,120,aim);
             green_button = content.Load<Texture2D>("greenbutton");
             a_gB = new Animation(6, 3, 14, 30, green_button);

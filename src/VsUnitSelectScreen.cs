@@ -84,7 +84,7 @@ namespace QuabeNix
                 content = new ContentManager(ScreenManager.Game.Services, "Content");
             ficha = content.Load<Texture2D>("ficha");
             a_ficha = new Animation(9, 7, 60, 30, ficha);
-            fichas = content.Load<Texture2D>("Screens/unit select/fichas");
+            fichas = content.Load<Texture2D>("screens/unit select/fichas");
             caras = new Animation(6, 3, 18, 30, fichas);
             fondo = content.Load<Texture2D>("screens/race select/back");
             dinoFichas = content.Load<Texture2D>("screens/unit select/fichas dinos");

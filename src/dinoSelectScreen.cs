@@ -82,7 +82,7 @@ namespace QuabeNix
          ficha = content.Load<Texture2D>("ficha");
          a_ficha = new Animation(9, 7, 60, 30, ficha);
 
-         fichas = content.Load<Texture2D>(@"Screens/unit select/fichas");
+         fichas = content.Load<Texture2D>(@"screens/unit select/fichas");
          caras = new Animation(6, 3, 18, 30, fichas);
 
          fondo = content.Load<Texture2D>("screens/race select/back");

@@ -62,8 +62,8 @@ namespace QuabeNix
             a_ficha = new Animation(9, 7, 60, 30, ficha);
             background = content.Load<Texture2D>("screens/new character/newcharacter");
             // The walk sheet's asset name is built from the unit number counted from 1, so unit 0
-            // loads "h1walk".
-            unitTex = content.Load<Texture2D>("h" + (_unit + 1) + "walk");
+            // loads "H1walk".
+            unitTex = content.Load<Texture2D>("H" + (_unit + 1) + "walk");
             unitAnim = new Animation(ANIMATION.HUMAN_WALK_ANIM[_unit, 0], ANIMATION.HUMAN_WALK_ANIM[_unit, 1], ANIMATION.HUMAN_WALK_ANIM[_unit, 2], ANIMATION.HUMAN_WALK_ANIM[_unit, 3], unitTex);
             base.LoadContent();
         }
