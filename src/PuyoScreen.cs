@@ -676,10 +676,10 @@ namespace QuabeNix
                         if (LevelManager.level[Score.level] == 9 || LevelManager.level[Score.level] == 10)
                             Score.time = 20000 * Score.level;
 
-                        // Level indices below 33 belong to the human campaign and the rest to the
+                        // Level indices up to 33 belong to the human campaign and the rest to the
                         // dino campaign. Past 8 unlocked types, a selection screen chooses the
                         // roster first.
-                        if (Score.level < 33)
+                        if (Score.level <= 33)
                             if (Score.maxColors > 8)
                                 ScreenManager.AddScreen(new unitSelectScreen(), ControllingPlayer);
                             else

@@ -546,7 +546,7 @@ namespace QuabeNix
                                     switch (Score.level<LevelManager.level.Length?LevelManager.level[Score.level]:327)
                                     {
                                         case 14:
-                                            screenToAdd = new ShootScreen(0, false);
+                                            screenToAdd = new ShootScreen(0, true);
                                             break;
                                         case 11:
                                             screenToAdd = new feedScreen(0);
@@ -558,7 +558,7 @@ namespace QuabeNix
                                             screenToAdd = new runScreen(0);
                                             break;
                                         case 16:
-                                            screenToAdd = new puzzleScreen(0, false);
+                                            screenToAdd = new puzzleScreen(0, true);
                                             break;
                                         default:
 

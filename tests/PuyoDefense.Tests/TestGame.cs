@@ -68,6 +68,56 @@ namespace PuyoDefense.Tests
             Game1.demoTimer = 0;
         }
 
+        /// <summary>The main menu as Logo leaves it, loaded and on top.</summary>
+        public static mainMenu Menu()
+        {
+            Reset();
+            mainMenu menu = new mainMenu();
+            Manager.AddScreen(menu, null);
+            Frames(2);
+            return menu;
+        }
+
+        /// <summary>Holds the left stick on an egg of the main menu, presses A and waits for the crack.</summary>
+        public static T OpenEgg<T>(mainMenu menu, Vector2 stick) where T : GameScreen
+        {
+            Send(menu, PlayerIndex.One, stick, Vector2.Zero, Buttons.A);
+            return Until<T>(200);
+        }
+
+        /// <summary>Waits for a level to load and skips its "Starting Level" count.</summary>
+        public static T Play<T>(T level) where T : PuyoScreen
+        {
+            for (int i = 0; i < 900 && !level.doneLoading; i++)
+                Frames(1);
+            Frames(1);
+            if (Top is newLevelScreen)
+                Press(Top, Buttons.A);
+            Assert.Same(level, Top);
+            return level;
+        }
+
+        public static object Get(object target, string field)
+        {
+            return Find(target.GetType(), field).GetValue(target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            Find(target.GetType(), field).SetValue(target, value);
+        }
+
+        static FieldInfo Find(Type type, string field)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (info != null)
+                    return info;
+            }
+            throw new MissingFieldException(field);
+        }
+
         public static void Press(GameScreen screen, params Buttons[] buttons)
         {
             Send(screen, PlayerIndex.One, Vector2.Zero, Vector2.Zero, buttons);

@@ -1,0 +1,281 @@
+using System.Linq;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using QuabeNix;
+using Xunit;
+
+namespace PuyoDefense.Tests
+{
+    public class CampaignTests
+    {
+        static PuyoScreen StartLevel(int level, int realLevel = 0)
+        {
+            mainMenu menu = TestGame.Menu();
+            Score.tutorialViewed = true;
+            Score.level = level;
+            Score.normalLevelCounter = realLevel;
+            return TestGame.Play(TestGame.OpenEgg<PuyoScreen>(menu, Vector2.Zero));
+        }
+
+        static void Fill(PuyoScreen board, string field, int column, int rows, int colour)
+        {
+            int[,] cells = (int[,])TestGame.Get(board, field);
+            for (int j = 0; j < rows; j++)
+                cells[column, j] = colour;
+        }
+
+        // J3: egg 2 opens the level; a broken group sends its caveman down the lane the right
+        // stick picked; dinos walk in from the right; the dino base at 0 wins.
+        [Fact]
+        public void HumanLevelSpawnsCavemenAndIsWonOnTheDinoBase()
+        {
+            PuyoScreen level = StartLevel(0);
+            Assert.False(PuyoScreen.PLAY_AS_DINOS);
+            PuyoScreen.spawnPoint.Y = 660;
+            TestGame.Send(level, PlayerIndex.One, Vector2.Zero, new Vector2(0, 1));
+            Assert.Equal(570, PuyoScreen.spawnPoint.Y);
+
+            Fill(level, "playfield", 0, COLORS.COLOR_BREAK_POINT[1], 1);
+            Assert.True(level.checkForCombos());
+            TestGame.Frames(1);
+            Actor caveman = ActorManager.units.Single(u => !u.IsIdle);
+            Assert.Equal(1, caveman.type);
+            Assert.Equal(570, caveman.Position.Y);
+            Assert.Equal(-1, ((int[,])TestGame.Get(level, "playfield"))[0, 0]);
+
+            for (int i = 0; i < 600 && !ActorManager.enemies.Any(d => !d.IsIdle); i++)
+                TestGame.Frames(1);
+            Actor dino = ActorManager.enemies.First(d => !d.IsIdle);
+            Assert.True(dino.Position.X > 1280);
+
+            Score.dinoLife = 0;
+            TestGame.Frames(1);
+            Assert.True((bool)TestGame.Get(TestGame.Until<debriefingScreen>(5), "win"));
+        }
+
+        // J3: on a river level a land caveman summoned on a water lane is refused with a message.
+        [Fact]
+        public void CavemanOnTheWrongTerrainIsRefused()
+        {
+            PuyoScreen level = StartLevel(9);
+            Assert.Equal(5, PuyoScreen.currentLevelType);
+            int land = Enumerable.Range(0, 4).First(t => STATS.UNIT_TERRAIN[t] != LANE_TYPE.BOTH);
+            PuyoScreen.spawnPoint.Y = new[] { 300, 390, 480, 570, 660 }.First(y => ActorManager.getLaneTerrain(y) != LANE_TYPE.BOTH && ActorManager.getLaneTerrain(y) != STATS.UNIT_TERRAIN[land]);
+            Fill(level, "playfield", 0, COLORS.COLOR_BREAK_POINT[land], land);
+            Assert.True(level.checkForCombos());
+            TestGame.Frames(1);
+            Assert.DoesNotContain(ActorManager.units, u => !u.IsIdle);
+            Assert.Contains(ActorManager.messages, m => !m.isIdle && m.message == "That caveman does not go there");
+        }
+
+        // J3: a stone in the top row, or the player's base under 0, loses the level.
+        [Fact]
+        public void FullBoardOrFallenBaseLoses()
+        {
+            PuyoScreen level = StartLevel(0);
+            ((int[,])TestGame.Get(level, "playfield"))[2, 11] = 0;
+            TestGame.Frames(1);
+            Assert.False((bool)TestGame.Get(TestGame.Until<debriefingScreen>(5), "win"));
+
+            level = StartLevel(0);
+            Score.playerLife = -1;
+            TestGame.Frames(1);
+            Assert.False((bool)TestGame.Get(TestGame.Until<debriefingScreen>(5), "win"));
+        }
+    
+        // One frame of actors, as ScreenManager.Update and PuyoScreen.Update run them.
+        static void Step(int ms)
+        {
+            ActorManager.update(ms);
+            ActorManager.updateActors(ms);
+        }
+
+        static string SavedFile()
+        {
+            using (var container = Game1.device.OpenContainer("Jurassic"))
+                return System.IO.File.ReadAllText(System.IO.Path.Combine(container.Path, "save.lst"));
+        }
+
+        // J4: the first egg 2 runs the tutorial; A steps its texts, play moves its action steps;
+        // at its end the viewed flag is saved and the real level starts.
+        [Fact]
+        public void TutorialStepsThroughAndStartsTheLevel()
+        {
+            mainMenu menu = TestGame.Menu();
+            inGameTutorialScreen tutorial = TestGame.Play(TestGame.OpenEgg<inGameTutorialScreen>(menu, Vector2.Zero));
+            Assert.True(Score.tutorialViewed);
+            for (int step = 0; step < 12; step++)
+            {
+                Assert.Equal(step, (int)TestGame.Get(tutorial, "tutorialStep"));
+                if (step == 3) Score.time = 5001;
+                else if (step == 7) ActorManager.addDino(0, new Vector2(1300, 480), PuyoScreen.a_dwalk[0], PuyoScreen.a_dattack[0], 1);
+                else if (step == 9) Score.playerLife = 140;
+                else TestGame.Press(tutorial, Buttons.A);
+                TestGame.Frames(2);
+            }
+            TestGame.Frames(1);
+            Assert.IsType<PuyoScreen>(TestGame.Top.GetType() == typeof(newLevelScreen) ? TestGame.Manager.GetScreens().Reverse().Skip(1).First() : TestGame.Top);
+            Assert.DoesNotContain(tutorial, TestGame.Manager.GetScreens());
+            Assert.Contains("<tutorialViewed>true</tutorialViewed>", SavedFile());
+        }
+
+        // J13 and J14: a won odd level counts up, shows the unlocked caveman, then moves on to
+        // the next level and saves; a lost one goes back to the menu where it was.
+        [Fact]
+        public void DebriefingShowsUnlocksThenGoesToTheNextLevel()
+        {
+            PuyoScreen level = StartLevel(1, 1);
+            Score.levelScore = 500;
+            Score.dinoLife = 0;
+            TestGame.Frames(1);
+            debriefingScreen debriefing = TestGame.Until<debriefingScreen>(5);
+            Assert.Equal(5, Score.maxColors);
+            TestGame.Press(debriefing, Buttons.A);
+            Assert.Equal(500, ((int[])TestGame.Get(debriefing, "counter"))[0]);
+            TestGame.Press(debriefing, Buttons.A);
+            TestGame.Press(TestGame.Until<newUnitScreen>(5), Buttons.A);
+            TestGame.Frames(60);
+            Assert.Same(debriefing, TestGame.Top);
+            TestGame.Press(debriefing, Buttons.A);
+            Assert.Equal(2, Score.level);
+            Assert.Equal(2, Score.normalLevelCounter);
+            Assert.IsType<PuyoScreen>(TestGame.Top);
+            Assert.Contains("<_level>2</_level>", SavedFile());
+
+            level = StartLevel(4);
+            Score.playerLife = -1;
+            TestGame.Frames(1);
+            TestGame.Press(TestGame.Until<debriefingScreen>(5), Buttons.A);
+            Assert.IsType<mainMenu>(TestGame.Top);
+            Assert.Equal(4, Score.level);
+        }
+
+        // J14: real level 7 unlocks the rainbow stone; a third cascade in a row earns trophy 3.
+        [Fact]
+        public void GemUnlockAndCascadeTrophyAreQueued()
+        {
+            PuyoScreen level = StartLevel(8, 7);
+            for (int cascade = 0; cascade < 3; cascade++)
+            {
+                Fill(level, "playfield", cascade, COLORS.COLOR_BREAK_POINT[0], 0);
+                Assert.True(level.checkForCombos());
+            }
+            Assert.True(Score.Achievement[3]);
+            Assert.Contains(TestGame.Manager.unlockedThings, s => s is newAchievementScreen);
+            Score.dinoLife = 0;
+            TestGame.Frames(1);
+            Assert.True(Score.unlockedGems[0]);
+            Assert.Contains(TestGame.Manager.unlockedThings, s => s is newGemScreen);
+        }
+
+        // J9: past eight types the roster is picked first; Start needs exactly eight.
+        [Fact]
+        public void UnitSelectStartsTheLevelWithEightPicked()
+        {
+            mainMenu menu = TestGame.Menu();
+            Score.tutorialViewed = true;
+            Score.level = 11;
+            Score.maxColors = 10;
+            unitSelectScreen select = TestGame.OpenEgg<unitSelectScreen>(menu, Vector2.Zero);
+            TestGame.Press(select, Buttons.A);
+            TestGame.Press(select, Buttons.Start);
+            Assert.Same(select, TestGame.Top);
+            for (int i = 0; i < 8; i++)
+            {
+                TestGame.Press(select, Buttons.DPadRight);
+                TestGame.Press(select, Buttons.A);
+            }
+            TestGame.Press(select, Buttons.A);
+            TestGame.Press(select, Buttons.Start);
+            PuyoScreen level = Assert.IsType<PuyoScreen>(TestGame.Top);
+            Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, (System.Collections.Generic.List<int>)TestGame.Get(level, "humansToUse"));
+        }
+
+        // J15 and J5: the last human level switches sides, the dino levels drive the right board
+        // against cavemen from the left, and the end of the dino campaign raises the difficulty.
+        [Fact]
+        public void CampaignEndSwitchesSidesAndRaisesDifficulty()
+        {
+            PuyoScreen level = StartLevel(33, 29);
+            Score.dinoLife = 0;
+            TestGame.Frames(1);
+            congratulationScreen congratulation = TestGame.Until<congratulationScreen>(5);
+            Assert.True(PuyoScreen.PLAY_AS_DINOS);
+            Assert.True(Score.Achievement[4]);
+            Assert.Equal(4, Score.maxColors);
+            TestGame.Press(congratulation, Buttons.A);
+            TestGame.Press(TestGame.Until<newAchievementScreen>(5), Buttons.A);
+            TestGame.Frames(60);
+            TestGame.Press(congratulation, Buttons.A);
+            Assert.Equal(34, Score.level);
+            PuyoScreen dinoLevel = TestGame.Play(Assert.IsType<PuyoScreen>(TestGame.Top));
+            Assert.True(PuyoScreen.PLAY_AS_DINOS);
+
+            PuyoScreen.P2spawnPoint.Y = 660;
+            TestGame.Send(dinoLevel, PlayerIndex.One, Vector2.Zero, new Vector2(0, 1));
+            Assert.Equal(570, PuyoScreen.P2spawnPoint.Y);
+            Fill(dinoLevel, "P2playfield", 0, COLORS.DINO_COLOR_BREAK_POINT[0], 0);
+            Assert.True(dinoLevel.checkForCombosP2());
+            TestGame.Frames(1);
+            Assert.Contains(ActorManager.enemies, d => !d.IsIdle && d.Position.Y == 570);
+            for (int i = 0; i < 600 && !ActorManager.units.Any(u => !u.IsIdle); i++)
+                TestGame.Frames(1);
+            Assert.True(ActorManager.units.First(u => !u.IsIdle).Position.X < 640);
+            Score.playerLife = -1;
+            TestGame.Frames(1);
+            Assert.True((bool)TestGame.Get(TestGame.Until<dinoDebriefingScreen>(5), "win"));
+
+            level = StartLevel(63, 59);
+            Assert.True(PuyoScreen.PLAY_AS_DINOS);
+            Score.playerLife = -1;
+            TestGame.Frames(1);
+            congratulation = TestGame.Until<congratulationScreen>(5);
+            TestGame.Press(congratulation, Buttons.A);
+            Assert.Equal(1, Score.difficulty);
+            Assert.False(PuyoScreen.PLAY_AS_DINOS);
+            Assert.Equal(0, Score.level);
+        }
+
+        // The pause menu's restart rebuilds the last human level as a human level.
+        [Fact]
+        public void RestartingTheLastHumanLevelKeepsTheHumanSide()
+        {
+            PuyoScreen level = StartLevel(33);
+            TestGame.Press(level, Buttons.Start);
+            IGMenuScreen pause = TestGame.Until<IGMenuScreen>(5);
+            for (int i = 0; i < 100 && pause.ScreenState != ScreenState.Active; i++)
+                TestGame.Frames(1);
+            TestGame.Press(pause, Buttons.DPadDown);
+            TestGame.Press(pause, Buttons.DPadDown);
+            TestGame.Press(pause, Buttons.A);
+            TestGame.Press(TestGame.Until<ConfirmationScreen>(5), Buttons.A);
+            PuyoScreen restarted = Assert.IsType<PuyoScreen>(TestGame.Top);
+            Assert.NotSame(level, restarted);
+            Assert.False(PuyoScreen.PLAY_AS_DINOS);
+        }
+
+        // The cook stops after seven seconds of walking and leaves a food pile; the pterodon
+        // drops its one rock on the caveman it flies over.
+        [Fact]
+        public void CookDropsFoodAndPterodonDropsOneRock()
+        {
+            PuyoScreen level = StartLevel(0);
+            level.loadDino(10);
+            ActorManager.addUnit(2, PuyoScreen.spawnPoint, PuyoScreen.a_hwalk[2], PuyoScreen.a_hattack[2], 0);
+            for (int i = 0; i < 400 && !ActorManager.units.Any(u => !u.IsIdle && u.type == 18); i++)
+                Step(40);
+            Assert.Contains(ActorManager.units, u => !u.IsIdle && u.type == 18);
+
+            ActorManager.clearAll();
+            ActorManager.addUnit(0, new Vector2(400, 480), PuyoScreen.a_hwalk[0], PuyoScreen.a_hattack[0], 0);
+            ActorManager.addDino(10, Vector2.Zero, PuyoScreen.a_dwalk[10], PuyoScreen.a_dattack[10], 1);
+            Step(16);
+            Pterodon pterodon = (Pterodon)ActorManager.enemies.Single(d => !d.IsIdle);
+            for (int i = 0; i < 3000 && pterodon.Position.X > 0; i++)
+                Step(16);
+            Step(16);
+            Assert.True(pterodon.released);
+            Assert.Equal(1, ActorManager.enemies.Count(d => d.type == 19));
+        }
+    }
+}
