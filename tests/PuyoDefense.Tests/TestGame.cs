@@ -64,6 +64,8 @@ namespace PuyoDefense.Tests
             Score.resetGame();
             ActorManager.clearAll();
             PuyoScreen.PLAY_AS_DINOS = false;
+            PuyoScreen.VS = false;
+            Score.invertedAxis = false;
             Guide.IsTrialMode = true;
             Game1.demoTimer = 0;
         }
