@@ -35,6 +35,15 @@ namespace PuyoDefense.Tests
             }
         }
 
+        /// <summary>True once the game has been told to exit; the flag is taken back so the run goes on.</summary>
+        public static bool ExitRequested()
+        {
+            FieldInfo shouldExit = typeof(Game).GetField("_shouldExit", BindingFlags.Instance | BindingFlags.NonPublic);
+            bool requested = (bool)shouldExit.GetValue(game);
+            shouldExit.SetValue(game, false);
+            return requested;
+        }
+
         public static GameScreen Top { get { return Manager.GetScreens().Last(); } }
 
         public static void Frames(int count)
