@@ -189,6 +189,22 @@ namespace PuyoDefense.Tests
             TestGame.Press(select, Buttons.Start);
             PuyoScreen level = Assert.IsType<PuyoScreen>(TestGame.Top);
             Assert.Equal(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, (System.Collections.Generic.List<int>)TestGame.Get(level, "humansToUse"));
+
+            menu = TestGame.Menu();
+            Score.tutorialViewed = true;
+            Score.level = 44;
+            Score.normalLevelCounter = 40;
+            Score.maxColors = 9;
+            dinoSelectScreen dinoSelect = TestGame.OpenEgg<dinoSelectScreen>(menu, Vector2.Zero);
+            for (int i = 0; i < 8; i++)
+            {
+                TestGame.Press(dinoSelect, Buttons.DPadLeft);
+                TestGame.Press(dinoSelect, Buttons.A);
+                TestGame.Press(dinoSelect, Buttons.Start);
+            }
+            level = Assert.IsType<PuyoScreen>(TestGame.Top);
+            Assert.True(PuyoScreen.PLAY_AS_DINOS);
+            Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, (System.Collections.Generic.List<int>)TestGame.Get(level, "dinosToUse"));
         }
 
         // J15 and J5: the last human level switches sides, the dino levels drive the right board
@@ -234,6 +250,15 @@ namespace PuyoDefense.Tests
             Assert.Equal(1, Score.difficulty);
             Assert.False(PuyoScreen.PLAY_AS_DINOS);
             Assert.Equal(0, Score.level);
+            while (TestGame.Top is newAchievementScreen)
+            {
+                TestGame.Press(TestGame.Top, Buttons.A);
+                TestGame.Frames(60);
+            }
+            TestGame.Press(congratulation, Buttons.A);
+            Assert.Equal(1, Score.level);
+            Assert.IsType<PuyoScreen>(TestGame.Top);
+            Assert.False(PuyoScreen.PLAY_AS_DINOS);
         }
 
         // The pause menu's restart rebuilds the last human level as a human level.
