@@ -10,11 +10,7 @@ namespace PuyoDefense.Tests
     {
         static PuyoScreen StartLevel(int level, int realLevel = 0)
         {
-            mainMenu menu = TestGame.Menu();
-            Score.tutorialViewed = true;
-            Score.level = level;
-            Score.normalLevelCounter = realLevel;
-            return TestGame.Play(TestGame.OpenEgg<PuyoScreen>(menu, Vector2.Zero));
+            return TestGame.Play(TestGame.Resume<PuyoScreen>(level, realLevel));
         }
 
         static void Fill(PuyoScreen board, string field, int column, int rows, int colour)
@@ -90,12 +86,6 @@ namespace PuyoDefense.Tests
             ActorManager.updateActors(ms);
         }
 
-        static string SavedFile()
-        {
-            using (var container = Game1.device.OpenContainer("Jurassic"))
-                return System.IO.File.ReadAllText(System.IO.Path.Combine(container.Path, "save.lst"));
-        }
-
         // J4: the first egg 2 runs the tutorial; A steps its texts, play moves its action steps;
         // at its end the viewed flag is saved and the real level starts.
         [Fact]
@@ -116,7 +106,7 @@ namespace PuyoDefense.Tests
             TestGame.Frames(1);
             Assert.IsType<PuyoScreen>(TestGame.Top.GetType() == typeof(newLevelScreen) ? TestGame.Manager.GetScreens().Reverse().Skip(1).First() : TestGame.Top);
             Assert.DoesNotContain(tutorial, TestGame.Manager.GetScreens());
-            Assert.Contains("<tutorialViewed>true</tutorialViewed>", SavedFile());
+            Assert.Contains("<tutorialViewed>true</tutorialViewed>", TestGame.SavedFile());
         }
 
         // J13 and J14: a won odd level counts up, shows the unlocked caveman, then moves on to
@@ -140,7 +130,7 @@ namespace PuyoDefense.Tests
             Assert.Equal(2, Score.level);
             Assert.Equal(2, Score.normalLevelCounter);
             Assert.IsType<PuyoScreen>(TestGame.Top);
-            Assert.Contains("<_level>2</_level>", SavedFile());
+            Assert.Contains("<_level>2</_level>", TestGame.SavedFile());
 
             level = StartLevel(4);
             Score.playerLife = -1;
@@ -266,10 +256,7 @@ namespace PuyoDefense.Tests
         public void RestartingTheLastHumanLevelKeepsTheHumanSide()
         {
             PuyoScreen level = StartLevel(33);
-            TestGame.Press(level, Buttons.Start);
-            IGMenuScreen pause = TestGame.Until<IGMenuScreen>(5);
-            for (int i = 0; i < 100 && pause.ScreenState != ScreenState.Active; i++)
-                TestGame.Frames(1);
+            IGMenuScreen pause = TestGame.Pause(level);
             TestGame.Press(pause, Buttons.DPadDown);
             TestGame.Press(pause, Buttons.DPadDown);
             TestGame.Press(pause, Buttons.A);

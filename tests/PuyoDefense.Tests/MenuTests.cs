@@ -10,13 +10,6 @@ namespace PuyoDefense.Tests
 {
     public class MenuTests
     {
-        static T WaitActive<T>(T screen) where T : GameScreen
-        {
-            for (int i = 0; i < 200 && screen.ScreenState != ScreenState.Active; i++)
-                TestGame.Frames(1);
-            return screen;
-        }
-
         // J2: the held left stick picks the egg, as mainMenu reads it; A or Start opens it once
         // the egg has cracked.
         [Fact]
@@ -89,27 +82,16 @@ namespace PuyoDefense.Tests
             Assert.Same(menu, TestGame.Top);
         }
 
-        static PuyoScreen PausedLevel(out IGMenuScreen pause)
-        {
-            mainMenu menu = TestGame.Menu();
-            Score.tutorialViewed = true;
-            PuyoScreen level = TestGame.Play(TestGame.OpenEgg<PuyoScreen>(menu, Vector2.Zero));
-            TestGame.Press(level, Buttons.Start);
-            pause = WaitActive(TestGame.Until<IGMenuScreen>(5));
-            return level;
-        }
-
         // J16: Start pauses; resume, options and end game do what they say.
         [Fact]
         public void PauseMenuResumesOpensOptionsAndEndsTheGame()
         {
-            IGMenuScreen pause;
-            PuyoScreen level = PausedLevel(out pause);
+            PuyoScreen level = TestGame.Play(TestGame.Resume<PuyoScreen>(0));
+            IGMenuScreen pause = TestGame.Pause(level);
             TestGame.Press(pause, Buttons.A);
             TestGame.Until<PuyoScreen>(100);
 
-            TestGame.Press(level, Buttons.Start);
-            pause = WaitActive(TestGame.Until<IGMenuScreen>(5));
+            pause = TestGame.Pause(level);
             TestGame.Press(pause, Buttons.DPadDown);
             TestGame.Press(pause, Buttons.A);
             TestGame.Press(Assert.IsType<OptionScreen>(TestGame.Top), Buttons.B);
@@ -156,8 +138,7 @@ namespace PuyoDefense.Tests
             Assert.Equal(0, Score.level);
             Assert.False(Score.Achievement[3]);
             Assert.True(Score.invertedAxis);
-            using (var container = Game1.device.OpenContainer("Jurassic"))
-                Assert.Contains("<_level>0</_level>", System.IO.File.ReadAllText(System.IO.Path.Combine(container.Path, "save.lst")));
+            Assert.Contains("<_level>0</_level>", TestGame.SavedFile());
         }
 
         // J18: the special-stones page shows only once gem 0 is unlocked; the pages browse the

@@ -11,21 +11,12 @@ namespace PuyoDefense.Tests
 {
     public class MiniGameTests
     {
-        /// <summary>Resumes the campaign from the main menu at a mini-game level.</summary>
-        static T Resume<T>(int level) where T : GameScreen
-        {
-            mainMenu menu = TestGame.Menu();
-            Score.tutorialViewed = true;
-            Score.level = level;
-            return TestGame.OpenEgg<T>(menu, Vector2.Zero);
-        }
-
         // J6: tapping A outruns the dino; the win unlocks the next run and is saved; Start on the
         // debriefing goes on with the campaign.
         [Fact]
         public void RunIsWonByTappingAndTheCampaignGoesOn()
         {
-            runScreen run = Resume<runScreen>(6);
+            runScreen run = TestGame.Resume<runScreen>(6);
             for (int i = 0; i < 1200 && TestGame.Top == run; i++)
             {
                 TestGame.Press(run, Buttons.A);
@@ -45,7 +36,7 @@ namespace PuyoDefense.Tests
         [Fact]
         public void RunIsLostWhenCaught()
         {
-            runScreen run = Resume<runScreen>(6);
+            runScreen run = TestGame.Resume<runScreen>(6);
             Assert.False((bool)TestGame.Get(TestGame.Until<RunDebriefingScreen>(1400), "success"));
         }
 
@@ -54,7 +45,7 @@ namespace PuyoDefense.Tests
         [Fact]
         public void FeedingTheHatchlingWins()
         {
-            feedScreen feed = Resume<feedScreen>(13);
+            feedScreen feed = TestGame.Resume<feedScreen>(13);
             Actor parent = (Actor)TestGame.Get(feed, "Tipito");
             Actor hatchling = ((List<Actor>)TestGame.Get(feed, "young")).Single();
             Animation food = (Animation)TestGame.Get(feed, "a_food");
@@ -89,7 +80,7 @@ namespace PuyoDefense.Tests
         [Fact]
         public void PuzzleRunsOnceAllUnitsArePlaced()
         {
-            puzzleScreen puzzle = Resume<puzzleScreen>(27);
+            puzzleScreen puzzle = TestGame.Resume<puzzleScreen>(27);
             TestGame.Press(puzzle, Buttons.A);
             int[] rows = { 4, 3, 1 };
             for (int unit = 0; unit < 3; unit++)
@@ -149,7 +140,7 @@ namespace PuyoDefense.Tests
         [Fact]
         public void SlingshotHitsDinosAndIsWonOnTheClock()
         {
-            ShootScreen shoot = Resume<ShootScreen>(20);
+            ShootScreen shoot = TestGame.Resume<ShootScreen>(20);
             TestGame.Send(shoot, PlayerIndex.One, new Vector2(0, 0.5f), Vector2.Zero);
             Assert.Equal(new Vector2(0, 100), (Vector2)TestGame.Get(shoot, "targetSlingPos"));
             Score.invertedAxis = true;
@@ -173,7 +164,7 @@ namespace PuyoDefense.Tests
             TestGame.Press(debriefing, Buttons.Start);
             Assert.Equal(21, Score.level);
 
-            shoot = Resume<ShootScreen>(20);
+            shoot = TestGame.Resume<ShootScreen>(20);
             Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);
             ActorManager.enemies.First(d => !d.IsIdle).Position = new Vector2(-1, 435);
             Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);

@@ -96,6 +96,33 @@ namespace PuyoDefense.Tests
             return Until<T>(200);
         }
 
+        /// <summary>Opens egg 2 of the main menu with the campaign saved at this level index.</summary>
+        public static T Resume<T>(int level, int realLevel = 0) where T : GameScreen
+        {
+            mainMenu menu = Menu();
+            Score.tutorialViewed = true;
+            Score.level = level;
+            Score.normalLevelCounter = realLevel;
+            return OpenEgg<T>(menu, Vector2.Zero);
+        }
+
+        /// <summary>Start on a level opens the pause menu; waits until it takes input.</summary>
+        public static IGMenuScreen Pause(GameScreen level)
+        {
+            Press(level, Buttons.Start);
+            IGMenuScreen pause = Until<IGMenuScreen>(5);
+            for (int i = 0; i < 200 && pause.ScreenState != ScreenState.Active; i++)
+                Frames(1);
+            return pause;
+        }
+
+        /// <summary>The progress file as the game last saved it.</summary>
+        public static string SavedFile()
+        {
+            using (var container = Game1.device.OpenContainer("Jurassic"))
+                return File.ReadAllText(Path.Combine(container.Path, "save.lst"));
+        }
+
         /// <summary>Waits for a level to load and skips its "Starting Level" count.</summary>
         public static T Play<T>(T level) where T : PuyoScreen
         {
