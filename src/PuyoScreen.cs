@@ -637,6 +637,7 @@ namespace QuabeNix
                 finishedLoading = true;
             }));
 
+            oThread.IsBackground = true;
             oThread.Start();
         }
 
