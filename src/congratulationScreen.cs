@@ -62,7 +62,7 @@ namespace QuabeNix
                 clouds.Add(new Scroller(new Vector2(Game1.NextRandom(2560), Game1.NextRandom(360)), -Vector2.UnitX/3f*(Game1.NextRandom(4)+1), new Animation(1,1,1,1, cloud[Game1.NextRandom(cloud.Length)])));
 			}
             human = content.Load<Texture2D>("H18attack");
-            // Row 17 is the last of the 18 unit types, matching the h18attack and dino18attack
+            // Row 17 is the last of the 18 unit types, matching the H18attack and dino18attack
             // textures.
             a_human = new Animation(ANIMATION.HUMAN_ATTACK_ANIM[17, 0], ANIMATION.HUMAN_ATTACK_ANIM[17, 1], ANIMATION.HUMAN_ATTACK_ANIM[17, 2], ANIMATION.HUMAN_ATTACK_ANIM[17, 3], human);
             dino = content.Load<Texture2D>("dino18attack");

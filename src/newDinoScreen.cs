@@ -86,7 +86,7 @@ namespace QuabeNix
             background = content.Load<Texture2D>("screens/new character/newcharacter");
 
             // The unit index is 0-based and the texture names are 1-based, so unit 0 loads
-            // "DINO1walk".
+            // "dino1walk".
             this.unitTex = content.Load<Texture2D>("dino" + (this._unit + 1) + "walk");
             this.dinoAnim = new Animation(ANIMATION.DINO_WALK_ANIM[this._unit, 0], ANIMATION.DINO_WALK_ANIM[this._unit, 1], ANIMATION.DINO_WALK_ANIM[this._unit, 2], ANIMATION.DINO_WALK_ANIM[this._unit, 3], this.unitTex);
             
