@@ -90,10 +90,7 @@ namespace QuabeNix
                         return;
                     }
                 }
-                // The size argument here is NextRandom(10) / 20 + .5f. If NextRandom returns an
-                // int, the division is integer and the size is always 0.5, which differs from the
-                // reuse path above.
-                bubbles.Add(new Bubble(new Vector2(-15 + Game1.NextRandom(15 * 3), 400), -Vector2.UnitY, new Animation(1, 1, 1, 30, PuyoScreen.bubble), new Vector2(0, -.2f), Game1.NextRandom(10) / 20 + .5f));
+                bubbles.Add(new Bubble(new Vector2(-15 + Game1.NextRandom(15 * 3), 400), -Vector2.UnitY, new Animation(1, 1, 1, 30, PuyoScreen.bubble), new Vector2(0, -.2f), Game1.NextRandom(10) / 20f + .5f));
             }
             else
             {
@@ -111,7 +108,7 @@ namespace QuabeNix
                         return;
                     }
                 }
-                bubbles2.Add(new Bubble(new Vector2(-15 + Game1.NextRandom(215), 30), -Vector2.UnitY, new Animation(1, 1, 1, 30, PuyoScreen.bubble), new Vector2(0, -.2f), Game1.NextRandom(10) / 20 + .5f));
+                bubbles2.Add(new Bubble(new Vector2(-15 + Game1.NextRandom(215), 30), -Vector2.UnitY, new Animation(1, 1, 1, 30, PuyoScreen.bubble), new Vector2(0, -.2f), Game1.NextRandom(10) / 20f + .5f));
 
             }
         }
@@ -132,7 +129,8 @@ namespace QuabeNix
             // This also drops the 200 particles that init() preallocated. After this call, the
             // addParticle overloads grow the list again on demand.
             particles.Clear();
-            units.Clear();
+            unitsToAdd.Clear();
+            unitsToRemove.Clear();
             enemies.Clear();
             PuyoScreen.hitsMarks.Clear();
         }

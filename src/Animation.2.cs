@@ -45,9 +45,8 @@ namespace QuabeNix
         }
         public Rectangle getCurrentModuleRect(int frame)
         {
-            // Out-of-range frames are only logged; the rectangle is still computed, and frame
-            // equal to count passes.
-            if (frame > count || frame < 0)
+            // Out-of-range frames are only logged; the rectangle is still computed.
+            if (frame >= count || frame < 0)
             {
                 Console.WriteLine("Animation error, frame out of range");
             }

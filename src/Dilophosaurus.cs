@@ -60,8 +60,9 @@ namespace QuabeNix
                 if (opponent != null && attacking == true && Position.X < 1280)
                 {
                     attackTimer = attackTimer + timer;
-                    // Spit is released on attack frame 10, 30 pixels in front, moving left at 5.
-                    if (Frame == 10)
+                    // Spit is released once on attack frame 10, 30 pixels in front, moving left at 5;
+                    // the frame lasts until more than anim.speed has passed.
+                    if (attackTimer > anim.speed && Frame == 10)
                     {
                         attackTimer = 0;
                         ActorManager.enemiesToAdd.Add(new DinoProjectile(Position - Vector2.UnitX * 30, -Vector2.UnitX * 5, (int) DINO_NAME.SPIT, PuyoScreen.a_spit,PuyoScreen.a_spit));

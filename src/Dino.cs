@@ -141,9 +141,9 @@ namespace QuabeNix
             {
                 this.Anim = a_walk;
                 this.attacking = false;
-                // The frame is kept when switching back to walking and reset only if it is past
-                // the walk animation's frame count.
-                if (this.Frame > this.anim.count)
+                // The frame is kept when switching back to walking and reset only if it is not
+                // a frame of the walk animation.
+                if (this.Frame >= this.anim.count)
                     Frame = 0;
             }
         }

@@ -73,8 +73,8 @@ namespace QuabeNix
                     velocity.Y += 0.01f;
                     Position += velocity * speed;
                     // Passing the target's X also lands it, so the launch always finishes even if
-                    // the proximity check is missed.
-                    if (Position.X > target.X)
+                    // the proximity check is missed; an emitter that landed above does not land twice.
+                    if (!IsIdle && Position.X > target.X)
                     {
                         IsIdle = true;
                         ActorManager.explosion(target - 100 * Vector2.UnitY, -Vector2.UnitY * 30, 100, 5, color);

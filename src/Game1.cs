@@ -87,7 +87,12 @@ namespace QuabeNix
             }
             else //si no
             {
-                Guide.BeginShowStorageDeviceSelector(SaveHighScoresCallback, null); //pregunta por el storage device
+                // As in LoadHighScores, a selector that cannot open leaves this save undone.
+                try
+                {
+                    Guide.BeginShowStorageDeviceSelector(SaveHighScoresCallback, null); //pregunta por el storage device
+                }
+                catch { }
             }         
         }
         /// <summary>

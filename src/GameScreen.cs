@@ -136,12 +136,12 @@ namespace QuabeNix
         {
             this.otherScreenHasFocus = otherScreenHasFocus;
 
-            // The state is set to TransitionOff just before it is checked, so the ReadyToLeave
-            // branch never matches in this code.
             if (isExiting)
             {
                 // If the screen is going away to die, it should transition off.
                 screenState = ScreenState.TransitionOff;
+                if (!UpdateTransition(gameTime, transitionOffTime, 1))
+                    screenState = ScreenState.ReadyToLeave;
 
                 if (ScreenState == ScreenState.ReadyToLeave)
                 {

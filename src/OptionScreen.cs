@@ -90,8 +90,7 @@ namespace QuabeNix
                 }
                 MusicManager.music.SetVariable("Volume", MusicManager.musicVol);
             }
-            // Start appears in both this exit check and the A check below, so Start on item 2 or 3
-            // also runs that item's action while the screen exits.
+            // Start is also in the A check below, but a press that exits runs no item's action.
             if (input.IsNewButtonPress(Buttons.B, ControllingPlayer, out pi) ||
                 input.IsNewButtonPress(Buttons.Back, ControllingPlayer, out pi) || 
                 input.IsNewButtonPress(Buttons.Start, ControllingPlayer, out pi))
@@ -99,7 +98,7 @@ namespace QuabeNix
                 MusicManager.Play("Menu_back");
                 ExitScreen();
             }
-            if (input.IsNewButtonPress(Buttons.A, ControllingPlayer, out pi) ||
+            else if (input.IsNewButtonPress(Buttons.A, ControllingPlayer, out pi) ||
                 input.IsNewButtonPress(Buttons.Start, ControllingPlayer, out pi))
             {
                 switch (curItem)

@@ -51,7 +51,7 @@ namespace QuabeNix
                     state = 1;
                     attackTimer += timer;
                     // Damage and push back land once, on attack frame 21.
-                    if (anim == a_attack && Frame == 21)
+                    if (anim == a_attack && attackTimer > anim.speed && Frame == 21)
                     { 
                         attackTimer = 0;
                         opponent.lives -= damage;

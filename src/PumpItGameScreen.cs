@@ -224,9 +224,9 @@ namespace QuabeNix
                             Score.levelScore += 20;
                             streak++;
 
-                            // The colour goes linearly from red-free at a perfect hit toward green
-                            // as accuracy grows. For example, accuracy 25 gives (127.5, 127.5, 0).
-                            ActorManager.explosion(new Vector2(1120, 360), -20f * Vector2.UnitY, 100, new Color(255f - (255 * accuracy / 50f), (255 * accuracy / 50f),0) );
+                            // The colour goes linearly from red at a perfect hit toward green as
+                            // accuracy grows. For example, accuracy 25 gives (0.5, 0.5, 0).
+                            ActorManager.explosion(new Vector2(1120, 360), -20f * Vector2.UnitY, 100, new Color(1f - accuracy / 50f, accuracy / 50f, 0) );
                             hitSomething = true;
                             
                             break;

@@ -327,6 +327,7 @@ namespace QuabeNix
                 switch (currentLevelType)
                 {
                     case 7:
+                    case 8:
                         MusicManager.playMusic("Air-dino", true);
                         break;
                     case 2:
@@ -335,6 +336,7 @@ namespace QuabeNix
                         break;
                     case 5:
                     case 10:
+                    case 3:
                         MusicManager.playMusic("Water-dino", true);
                         break;
                     default:
@@ -794,13 +796,13 @@ namespace QuabeNix
                         // Player-two side of the break test, using the dino break-point table in
                         // place of the human one.
                         int powerBreak = group - COLORS.DINO_COLOR_BREAK_POINT[P2playfield[i, j]] - Score.difficulty;
-                        Score.levelScore += (powerBreak + 2) * (powerBreak + 2) * (cascades + 2);
                         if (powerBreak >= 0)
                         {
+                            Score.levelScore += (powerBreak + 2) * (powerBreak + 2) * (P2cascades + 2);
                             if (powerBreak > 0)
                                 ActorManager.messages.Add(new TempMessage("PowerBreak x" + powerBreak, 3000));
                             if (PLAY_AS_DINOS)
-                                Score.score += (powerBreak + 2) * (powerBreak + 2) * (cascades + 2);
+                                Score.score += (powerBreak + 2) * (powerBreak + 2) * (P2cascades + 2);
                             MusicManager.Play("SFX_Break");
                             if (a_hattack[P2playfield[i, j] % a_dattack.Count<Animation>()] == null)
                                 loadUnit(P2playfield[i, j] % a_dattack.Count<Animation>());
@@ -996,7 +998,7 @@ namespace QuabeNix
 
             // In the dino campaign the human side's life is the enemy's, so its running out is a
             // win.
-            if (Score.playerLife < 0)
+            if (Score.playerLife <= 0)
                 if (PLAY_AS_DINOS)
                     return 1;
                 else
@@ -2321,6 +2323,7 @@ namespace QuabeNix
             switch (currentLevelType)
             {
                 case 4:
+                case 9:
                     // dark_factor tints the land backdrop, so the sky fade dims the whole scene.
                     spriteBatch.Draw(sky, Vector2.Zero, new Color((byte)dark_factor, (byte)dark_factor, (byte)dark_factor));
                     spriteBatch.Draw(mountain, Vector2.Zero, new Color((byte)dark_factor, (byte)dark_factor, (byte)dark_factor));
@@ -2335,6 +2338,7 @@ namespace QuabeNix
 
                     break;
                 case 5:
+                case 10:
                     {
                         spriteBatch.End();
                         Game1.screenManager.GraphicsDevice.Clear(Color.Red);

@@ -42,6 +42,7 @@ namespace QuabeNix
         {
             // Spins the background by 0.005 radians per update, about 0.3 degrees per frame.
             rot += 0.005f;
+            timer += 0.1f;
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
         }
 
@@ -60,9 +61,9 @@ namespace QuabeNix
                     this.ExitScreen();
             }
 
-            // Until a challenger presses Start, secondPlayer still holds its default value, so
-            // that pad's B also reaches this check.
-            if (input.IsNewButtonPress(Buttons.B, secondPlayer, out playerIndex))
+            // Until a challenger presses Start, secondPlayer only holds its default value, so
+            // player two's checks wait for secondPlayerFound.
+            if (secondPlayerFound && input.IsNewButtonPress(Buttons.B, secondPlayer, out playerIndex))
             {
                 if (p2decided)
                     p2decided = !p2decided;
@@ -105,10 +106,8 @@ namespace QuabeNix
                 }
             }
 
-            if (!p2decided)
+            if (secondPlayerFound && !p2decided)
             {
-                // Player two has no secondPlayerFound guard here, so it relies on secondPlayer
-                // holding a usable index.
                 if (input.isNewDirectional(3, secondPlayer, out playerIndex))
                 {
                     //esto evita que ambos se pueda pasar a ser dino del mismo bioma
@@ -148,7 +147,7 @@ namespace QuabeNix
                         }
                     }
                 }
-                if (input.IsNewButtonPress(Buttons.A, secondPlayer, out playerIndex))
+                if (secondPlayerFound && input.IsNewButtonPress(Buttons.A, secondPlayer, out playerIndex))
                 {
                     if (targetP2 != 0)
                     {

@@ -128,13 +128,14 @@ namespace QuabeNix
                     {
                         unit.IsIdle = true;
                         sailor = unit;
-                        // The rider leaves the unit list and the raft takes on its damage. Later
-                        // units found in the same loop replace the rider.
+                        // The rider leaves the unit list and the raft takes on its damage. One
+                        // rider only: the search stops here.
                         ActorManager.unitsToRemove.Add(unit);
                         damage = unit.damage;
                         velocity = Vector2.UnitX * 2;
                         speed = 1;
                         empty = false;
+                        break;
                     }
                 }
             }

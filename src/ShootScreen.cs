@@ -359,7 +359,6 @@ namespace QuabeNix
                 if (totalShots != 0)
                     accuracy = (int)(100f * hits / totalShots);
                 ScreenManager.AddScreen(new shootDebriefingScreen(null, true, accuracy, dinosKilled, calledFromGame), ControllingPlayer);
-                Game1.SaveHighScores();
                 // Levels 0 and 1 unlock the next mini-game, at slot 7 + level. Level 2 awards
                 // achievement 11, which is queued only the first time.
                 if (level < 2)
@@ -374,24 +373,25 @@ namespace QuabeNix
                         Game1.screenManager.unlockedThings.Add(new newAchievementScreen(11));
                     }
                 }
+                Game1.SaveHighScores();
                 ExitScreen();
+                return;
             }
-            // Dinos move only after the timeout check. This means both the timeout and the escape
-            // check can fire in the same frame.
+            // Dinos move only after the timeout check, which ends this update when the run is won.
             TimeSpan sp = gameTime.ElapsedGameTime;
             ActorManager.updateActors(sp.Milliseconds);
             foreach (Dino a in ActorManager.enemies)
             {
                 if (!a.IsIdle)
                 {
-                    // One escaped dino ends the run as a failure. Each escaped dino found in that
-                    // frame adds another debrief screen.
+                    // One escaped dino ends the run as a failure, with a single debrief screen.
                     if (a.Position.X < 0)
                     {
                         if (totalShots != 0)
                             accuracy = (int)(100f * hits / totalShots);
                         ExitScreen();
                         ScreenManager.AddScreen(new shootDebriefingScreen(null, false, accuracy, dinosKilled, calledFromGame), ControllingPlayer);
+                        return;
                     }
                 }
 

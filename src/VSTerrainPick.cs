@@ -84,10 +84,11 @@ namespace QuabeNix
         {
             rot += 0.005f;
 
-            // Eases the carousel toward the target by a twentieth of the gap each frame and stops
-            // within 5 pixels. For example a gap of 400 moves 20, then 19, and so on.
+            // Eases the carousel toward the target by a twentieth of the gap each frame, at least
+            // a pixel, and stops within 5 pixels. For example a gap of 400 moves 21, then 20, and
+            // so on.
             if (Math.Abs(targetOffset - offset) > 5) {
-                offset += (targetOffset - offset) / 20;
+                offset += (targetOffset - offset) / 20 + Math.Sign(targetOffset - offset);
             }
 
             // The highlighted scene grows toward scale 1 and the others shrink back toward 0.7, in

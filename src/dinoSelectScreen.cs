@@ -64,6 +64,7 @@ namespace QuabeNix
          {
             ExitScreen();
 
+            dinosToUse.Clear();
             for (int i = 0; i < Score.maxColors; i++)
             {
                dinosToUse.Add(i);

@@ -233,6 +233,7 @@ namespace QuabeNix
          if (checkDinoGrowth())
          {
             ExitScreen();
+            return;
          }
 
          parentAnimTimer += gameTime.ElapsedGameTime.Milliseconds;
@@ -302,12 +303,12 @@ namespace QuabeNix
             {
                this.ScreenManager.AddScreen(new feedDebriefingScreen(true, (int)(100 * catches / drops),
                   savedDinos, calledFromGame), ControllingPlayer);
-               Game1.SaveHighScores();
 
                // Mini-game slots 10 and 11 are unlocked by finishing levels 0 and 1; level 2
                // unlocks nothing here.
                if (Level < 2)
                   Score.unlockedMiniGames[9 + Level + 1] = true;
+               Game1.SaveHighScores();
             }
             ExitScreen();
 
@@ -379,6 +380,7 @@ namespace QuabeNix
                         Score.Achievement[9] = true;
 
                      }
+                     Game1.SaveHighScores();
                      ExitScreen();
                   }
                   // Going idle stops further updates, and once all are idle checkDinoGrowth ends

@@ -140,11 +140,13 @@ namespace QuabeNix
                         tutorialStep++;
                     break;
                 case 7:
-                    // Each non-idle enemy increments once, so several active enemies in one frame
-                    // can skip past step 8.
+                    // The first non-idle enemy moves the tutorial on by one step.
                     foreach (Actor a in ActorManager.enemies)
                         if(!a.IsIdle)
-                        tutorialStep++;
+                        {
+                            tutorialStep++;
+                            break;
+                        }
                     break;
                 case 9:
                     if (Score.playerLife != 150 || Score.dinoLife != 150)

@@ -184,7 +184,7 @@ namespace QuabeNix
                     // Update apply gravity. If Y stayed at 496, acceleration would be zeroed and
                     // jumping cleared in the same frame.
                     Tipito.Position = new Vector2(Tipito.Position.X, 495);
-                    Tipito.velocity = -Vector2.UnitY * 20;
+                    Tipito.velocity.Y = -20;
                     MusicManager.Play("H_Jump");
                 }
             }
@@ -219,7 +219,6 @@ namespace QuabeNix
             if (Tipito.Position.X > 1280)
             {
                 ScreenManager.AddScreen(new RunDebriefingScreen(true, calledFromGame), ControllingPlayer);
-                Game1.SaveHighScores();
                 if (Level < 2)
                     Score.unlockedMiniGames[Level + 1] = true;
                 else
@@ -230,6 +229,7 @@ namespace QuabeNix
                         Game1.screenManager.unlockedThings.Add(new newAchievementScreen(8));
                     }
                 }
+                Game1.SaveHighScores();
                 ActorManager.scrollers.Clear();
                 ExitScreen();
             }

@@ -44,11 +44,11 @@ namespace QuabeNix
         public unitSelectScreen()
         {
             // With fewer than eight units available there is nothing to choose, so the screen
-            // exits at once and starts the match with every available unit. humansToUse is static
-            // and is not cleared first, so it still holds anything added earlier.
+            // exits at once and starts the match with every available unit.
             if (Score.maxColors < 8)
             {
                 ExitScreen();
+                humansToUse.Clear();
                 for(int i=0;i<Score.maxColors;i++)
                 {
                     humansToUse.Add(i);

@@ -98,7 +98,9 @@ namespace PuyoDefense.Tests
             {
                 Assert.Equal(step, (int)TestGame.Get(tutorial, "tutorialStep"));
                 if (step == 3) Score.time = 5001;
-                else if (step == 7) ActorManager.addDino(0, new Vector2(1300, 480), PuyoScreen.a_dwalk[0], PuyoScreen.a_dattack[0], 1);
+                else if (step == 7)
+                    for (int dino = 0; dino < 2; dino++)
+                        ActorManager.addDino(0, new Vector2(1300, 480), PuyoScreen.a_dwalk[0], PuyoScreen.a_dattack[0], 1);
                 else if (step == 9) Score.playerLife = 140;
                 else TestGame.Press(tutorial, Buttons.A);
                 TestGame.Frames(2);
@@ -220,6 +222,10 @@ namespace PuyoDefense.Tests
             PuyoScreen.P2spawnPoint.Y = 660;
             TestGame.Send(dinoLevel, PlayerIndex.One, Vector2.Zero, new Vector2(0, 1));
             Assert.Equal(570, PuyoScreen.P2spawnPoint.Y);
+            int score = Score.levelScore;
+            Fill(dinoLevel, "P2playfield", 2, COLORS.DINO_COLOR_BREAK_POINT[1] - 1, 1);
+            Assert.False(dinoLevel.checkForCombosP2());
+            Assert.Equal(score, Score.levelScore);
             Fill(dinoLevel, "P2playfield", 0, COLORS.DINO_COLOR_BREAK_POINT[0], 0);
             Assert.True(dinoLevel.checkForCombosP2());
             TestGame.Frames(1);
@@ -264,6 +270,73 @@ namespace PuyoDefense.Tests
             PuyoScreen restarted = Assert.IsType<PuyoScreen>(TestGame.Top);
             Assert.NotSame(level, restarted);
             Assert.False(PuyoScreen.PLAY_AS_DINOS);
+        }
+
+        // A dino's blow lands once per attack: the spit on frame 10, the crest's hit on frame
+        // 21, though each frame lasts two updates.
+        [Fact]
+        public void DinoAttacksLandOncePerAttackFrame()
+        {
+            PuyoScreen level = StartLevel(0);
+            level.loadDino(1);
+            level.loadDino(6);
+            ActorManager.clearAll();
+            ActorManager.addUnit(0, new Vector2(700, 480), PuyoScreen.a_hwalk[0], PuyoScreen.a_hattack[0], 0);
+            ActorManager.update(16);
+            Actor caveman = ActorManager.units.Single();
+
+            ActorManager.addDino(6, new Vector2(900, 480), PuyoScreen.a_dwalk[6], PuyoScreen.a_dattack[6], 1);
+            Dino spitter = (Dino)ActorManager.enemies.Last();
+            for (int i = 0; i < 200 && !(spitter.Anim == PuyoScreen.a_dattack[6] && spitter.Frame > 10); i++)
+                spitter.update(16);
+            Assert.Single(ActorManager.enemiesToAdd.OfType<DinoProjectile>());
+
+            ActorManager.addDino(1, new Vector2(900, 480), PuyoScreen.a_dwalk[1], PuyoScreen.a_dattack[1], 1);
+            Dino crest = (Dino)ActorManager.enemies.Last();
+            crest.opponent = caveman;
+            crest.startAttack();
+            int lives = caveman.lives;
+            for (int i = 0; i < 200 && crest.Frame <= 21; i++)
+                crest.update(16);
+            Assert.Equal(lives - crest.damage, caveman.lives);
+        }
+
+        // Every walk sheet holds all its frames, and a dino that stops attacking on a frame past
+        // its walk cycle walks again from frame 0.
+        [Fact]
+        public void DinoWalkFramesStayOnTheirSheet()
+        {
+            PuyoScreen level = StartLevel(0);
+            for (int dino = 0; dino < 18; dino++)
+            {
+                level.loadDino(dino);
+                Animation walk = PuyoScreen.a_dwalk[dino];
+                Assert.True(walk.getCurrentModuleRect(walk.count - 1).Bottom <= walk.texture.Height, "dino " + dino);
+            }
+            ActorManager.addDino(0, new Vector2(900, 480), PuyoScreen.a_dwalk[0], PuyoScreen.a_dattack[0], 1);
+            Dino walker = (Dino)ActorManager.enemies.Last();
+            walker.startAttack();
+            walker.Frame = PuyoScreen.a_dwalk[0].count;
+            walker.startWalk();
+            Assert.Equal(0, walker.Frame);
+        }
+
+        // A raft takes one land caveman aboard; a second one beside it walks on.
+        [Fact]
+        public void RaftTakesOneRider()
+        {
+            PuyoScreen level = StartLevel(0);
+            level.loadUnit(12);
+            ActorManager.clearAll();
+            ActorManager.addUnit(12, new Vector2(400, 480), PuyoScreen.a_hwalk[12], PuyoScreen.a_hattack[12], 0);
+            ActorManager.addUnit(0, new Vector2(400, 480), PuyoScreen.a_hwalk[0], PuyoScreen.a_hattack[0], 0);
+            ActorManager.addUnit(0, new Vector2(400, 480), PuyoScreen.a_hwalk[0], PuyoScreen.a_hattack[0], 0);
+            ActorManager.update(16);
+            Raft raft = ActorManager.units.OfType<Raft>().Single();
+            raft.update(16);
+            ActorManager.update(16);
+            Assert.NotNull(raft.sailor);
+            Assert.Single(ActorManager.units, u => u.type == 0 && !u.IsIdle);
         }
 
         // The cook stops after seven seconds of walking and leaves a food pile; the pterodon

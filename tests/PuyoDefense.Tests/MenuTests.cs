@@ -27,7 +27,7 @@ namespace PuyoDefense.Tests
                 Assert.Equal(egg.Key, (int)TestGame.Get(menu, "curItem"));
             }
             TestGame.Send(menu, PlayerIndex.One, new Vector2(-1, 0), Vector2.Zero, Buttons.Start);
-            TestGame.Frames(5);
+            Assert.NotEqual(-1, (int)TestGame.Get(menu, "directionToOpen"));
             Assert.Same(menu, TestGame.Top);
             TestGame.Until<HelpScreen>(200);
         }
@@ -42,6 +42,10 @@ namespace PuyoDefense.Tests
             Score.level = 9;
             Score.maxColors = 8;
             RaceSelectScreen race = TestGame.OpenEgg<RaceSelectScreen>(menu, new Vector2(0, -1));
+            TestGame.Send(race, PlayerIndex.One, new Vector2(1, 0), Vector2.Zero);
+            TestGame.Send(race, PlayerIndex.One, Vector2.Zero, Vector2.Zero, Buttons.A);
+            Assert.Equal(0, (int)TestGame.Get(race, "targetP2"));
+            Assert.False((bool)TestGame.Get(race, "p2decided"));
             TestGame.Send(race, PlayerIndex.Two, Vector2.Zero, Vector2.Zero, Buttons.Start);
             TestGame.Send(race, PlayerIndex.One, new Vector2(-1, 0), Vector2.Zero);
             TestGame.Send(race, PlayerIndex.Two, new Vector2(-1, 0), Vector2.Zero);
@@ -139,6 +143,19 @@ namespace PuyoDefense.Tests
             Assert.False(Score.Achievement[3]);
             Assert.True(Score.invertedAxis);
             Assert.Contains("<_level>0</_level>", TestGame.SavedFile());
+
+            // Start only leaves: it neither toggles the axis nor asks to reset.
+            Assert.Same(menu, TestGame.Top);
+            for (int item = 2; item < 4; item++)
+            {
+                options = TestGame.OpenEgg<OptionScreen>(menu, new Vector2(-0.7f, 0.7f));
+                for (int down = 0; down < item; down++)
+                    TestGame.Send(options, PlayerIndex.One, new Vector2(0, -1), Vector2.Zero);
+                Assert.Equal(item, (int)TestGame.Get(options, "curItem"));
+                TestGame.Press(options, Buttons.Start);
+                Assert.True(Score.invertedAxis);
+                Assert.Same(menu, TestGame.Top);
+            }
         }
 
         // J18: the special-stones page shows only once gem 0 is unlocked; the pages browse the

@@ -25,6 +25,7 @@ namespace PuyoDefense.Tests
             RunDebriefingScreen debriefing = Assert.IsType<RunDebriefingScreen>(TestGame.Top);
             Assert.True((bool)TestGame.Get(debriefing, "success"));
             Assert.True(Score.unlockedMiniGames[1]);
+            Assert.True(TestGame.SavedProgress().unlockedMiniGames[1]);
             TestGame.Press(debriefing, Buttons.A);
             Assert.Same(debriefing, TestGame.Top);
             TestGame.Press(debriefing, Buttons.Start);
@@ -60,6 +61,7 @@ namespace PuyoDefense.Tests
             Assert.Equal(100, (int)TestGame.Get(debriefing, "accuracy"));
             Assert.True(Score.unlockedMiniGames[10]);
             Assert.True(Score.Achievement[10]);
+            Assert.True(TestGame.SavedProgress().unlockedMiniGames[10]);
         }
 
         /// <summary>Follows a dropped food the way feedScreen.Update moves it, to time the drop.</summary>
@@ -161,14 +163,28 @@ namespace PuyoDefense.Tests
             shootDebriefingScreen debriefing = Assert.IsType<shootDebriefingScreen>(TestGame.Top);
             Assert.True((bool)TestGame.Get(debriefing, "success"));
             Assert.True(Score.unlockedMiniGames[7]);
+            Assert.True(TestGame.SavedProgress().unlockedMiniGames[7]);
             TestGame.Press(debriefing, Buttons.Start);
             Assert.Equal(21, Score.level);
+
+            // Two dinos escaping at once, or one as the clock runs out, end the run only once.
+            shoot = TestGame.Resume<ShootScreen>(20);
+            Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);
+            TestGame.Set(shoot, "spawnTimer", 2500);
+            Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);
+            foreach (Actor escaped in ActorManager.enemies.Where(d => !d.IsIdle))
+                escaped.Position = new Vector2(-1, 435);
+            Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);
+            Assert.False((bool)TestGame.Get(Assert.IsType<shootDebriefingScreen>(TestGame.Top), "success"));
+            Assert.Single(TestGame.Manager.GetScreens().OfType<shootDebriefingScreen>());
 
             shoot = TestGame.Resume<ShootScreen>(20);
             Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);
             ActorManager.enemies.First(d => !d.IsIdle).Position = new Vector2(-1, 435);
+            TestGame.Set(shoot, "levelTime", 0);
             Hold(shoot, Vector2.Zero, new Buttons[0], 1, () => false);
-            Assert.False((bool)TestGame.Get(Assert.IsType<shootDebriefingScreen>(TestGame.Top), "success"));
+            Assert.True((bool)TestGame.Get(Assert.IsType<shootDebriefingScreen>(TestGame.Top), "success"));
+            Assert.Single(TestGame.Manager.GetScreens().OfType<shootDebriefingScreen>());
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Xml.Serialization;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Input;
@@ -29,6 +30,8 @@ namespace PuyoDefense.Tests
                 {
                     Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(Path.GetTempPath(), "puyo-" + Guid.NewGuid().ToString("N")));
                     game = new Game1();
+                    // One update of TargetElapsedTime per frame, however slow the frame ran.
+                    game.MaxElapsedTime = game.TargetElapsedTime;
                     game.RunOneFrame();
                 }
                 return Game1.screenManager;
@@ -121,6 +124,12 @@ namespace PuyoDefense.Tests
         {
             using (var container = Game1.device.OpenContainer("Jurassic"))
                 return File.ReadAllText(Path.Combine(container.Path, "save.lst"));
+        }
+
+        /// <summary>The progress as the game last saved it.</summary>
+        public static HighScoreData SavedProgress()
+        {
+            return (HighScoreData)new XmlSerializer(typeof(HighScoreData)).Deserialize(new StringReader(SavedFile()));
         }
 
         /// <summary>Waits for a level to load and skips its "Starting Level" count.</summary>
