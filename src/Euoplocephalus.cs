@@ -18,9 +18,10 @@ namespace QuabeNix
                 if (!hum.IsIdle && hum.type != 19 && hum.type != 21 && hum.type != 11 && hum.type != 18 && hum.type != 20 && this.Frame == this.anim.count && Game1.isBetween(hum.Position.X, this.Position.X, this.Position.X + this.anim.getModuleWidth() / 2) && Math.Abs(this.Position.Y - hum.Position.Y + 90) < 5)
                     hum.lives -= this.damage;
 
-            // On frame 25 the lane below is hit with no type filter. The hit counts any human
-            // within half a module width in front of the dino.
-            if (this.Frame == 25)
+            // On frame 25 the lane below is hit once, with no type filter: only the update that
+            // reached the frame has animTimer 0. The hit counts any human within half a module
+            // width in front of the dino.
+            if (this.Frame == 25 && this.animTimer == 0)
                 foreach (Human hum in ActorManager.units)
                     if (Game1.isBetween(hum.Position.X, this.Position.X, this.Position.X + this.anim.getModuleWidth() / 2) && Math.Abs(this.Position.Y - hum.Position.Y - 90) < 5)
                         hum.lives -= this.damage;

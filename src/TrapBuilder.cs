@@ -33,9 +33,9 @@ namespace QuabeNix
                 walkingTime = 0;
                 anim = trapAnim;
             }
-            // Spawns once, on the frame where the animation reaches 77; the trap animation needs
-            // at least 78 frames or no trap is laid.
-            if (state == 1 && Frame == 77)
+            // Spawns once, on the update where the animation reaches frame 77 (animTimer is 0
+            // only then); the trap animation needs at least 78 frames or no trap is laid.
+            if (state == 1 && Frame == 77 && animTimer == 0)
             {
                 ActorManager.addUnit(21, Position, PuyoScreen.a_trap, PuyoScreen.a_trap, 0);
             }

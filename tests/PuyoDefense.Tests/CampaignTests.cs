@@ -272,14 +272,17 @@ namespace PuyoDefense.Tests
             Assert.False(PuyoScreen.PLAY_AS_DINOS);
         }
 
-        // A dino's blow lands once per attack: the spit on frame 10, the crest's hit on frame
-        // 21, though each frame lasts two updates.
+        // What an animation frame sets off happens once, though each frame lasts two updates:
+        // the spit on frame 10, the crest's hit on frame 21, the tail's hit on frame 25, the
+        // trap laid on frame 77.
         [Fact]
-        public void DinoAttacksLandOncePerAttackFrame()
+        public void FrameEventsHappenOncePerFrame()
         {
             PuyoScreen level = StartLevel(0);
             level.loadDino(1);
             level.loadDino(6);
+            level.loadDino(8);
+            level.loadUnit(8);
             ActorManager.clearAll();
             ActorManager.addUnit(0, new Vector2(700, 480), PuyoScreen.a_hwalk[0], PuyoScreen.a_hattack[0], 0);
             ActorManager.update(16);
@@ -299,6 +302,23 @@ namespace PuyoDefense.Tests
             for (int i = 0; i < 200 && crest.Frame <= 21; i++)
                 crest.update(16);
             Assert.Equal(lives - crest.damage, caveman.lives);
+
+            ActorManager.addDino(8, new Vector2(900, 570), PuyoScreen.a_dwalk[8], PuyoScreen.a_dattack[8], 1);
+            Dino tail = (Dino)ActorManager.enemies.Last();
+            caveman.Position = new Vector2(910, 480);
+            tail.Frame = 24;
+            lives = caveman.lives;
+            for (int i = 0; i < 20 && tail.Frame <= 25; i++)
+                tail.update(16);
+            Assert.Equal(lives - tail.damage, caveman.lives);
+
+            ActorManager.addUnit(8, new Vector2(700, 300), PuyoScreen.a_hwalk[8], PuyoScreen.a_hattack[8], 0);
+            ActorManager.update(16);
+            Actor builder = ActorManager.units.Last();
+            TestGame.Set(builder, "walkingTime", 8001);
+            for (int i = 0; i < 400 && builder.Frame <= 77; i++)
+                builder.update(16);
+            Assert.Single(ActorManager.unitsToAdd, u => u.type == 21);
         }
 
         // Every walk sheet holds all its frames, and a dino that stops attacking on a frame past
