@@ -232,9 +232,10 @@ namespace QuabeNix
                 Game1.SaveHighScores();
                 ActorManager.scrollers.Clear();
                 ExitScreen();
+                return;
             }
-            // Caught when the gap to the dino is under half its sprite width. This check runs
-            // after the win check, so both screens can be added in one frame.
+            // Caught when the gap to the dino is under half its sprite width. A win above has
+            // already ended the run, so only one debriefing is added.
             if ((Tipito.Position.X - Dino.Position.X) < a_dino.getModuleWidth() / 2)
             {
                 ScreenManager.AddScreen(new RunDebriefingScreen(false, calledFromGame), ControllingPlayer);

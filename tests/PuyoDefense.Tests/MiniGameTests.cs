@@ -33,12 +33,20 @@ namespace PuyoDefense.Tests
             Assert.IsType<PuyoScreen>(TestGame.Top);
         }
 
-        // J6: standing still, the dino catches the runner.
+        // J6: standing still, the dino catches the runner; crossing the line with the dino at
+        // the runner's heels is still a win, with one debriefing.
         [Fact]
         public void RunIsLostWhenCaught()
         {
             runScreen run = TestGame.Resume<runScreen>(6);
             Assert.False((bool)TestGame.Get(TestGame.Until<RunDebriefingScreen>(1400), "success"));
+
+            run = TestGame.Resume<runScreen>(6);
+            ((Actor)TestGame.Get(run, "Tipito")).Position = new Vector2(1290, 496);
+            ((Actor)TestGame.Get(run, "Dino")).Position = new Vector2(1285, 496);
+            TestGame.Frames(1);
+            Assert.True((bool)TestGame.Get(Assert.IsType<RunDebriefingScreen>(TestGame.Top), "success"));
+            Assert.Single(TestGame.Manager.GetScreens().OfType<RunDebriefingScreen>());
         }
 
         // J7: food dropped from the parent right over the hatchling feeds it; two catches make
