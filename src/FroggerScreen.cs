@@ -69,8 +69,8 @@ namespace QuabeNix
             SpriteBatch sb = ScreenManager.SpriteBatch;
             sb.Begin(SpriteSortMode.Deferred, BlendState.NonPremultiplied);
 
-            // Layers are drawn back to front, in PuyoScreen's order for these textures: sky
-            // (background2), mountains (background1), then the ground (background0).
+            // Layers are drawn front first and back last, so with opaque textures at the same
+            // origin the back layer ends up on top.
             sb.Draw(background[2], Vector2.Zero, Color.White);
             sb.Draw(background[1], Vector2.Zero, Color.White);
             sb.Draw(background[0], Vector2.Zero, Color.White);
