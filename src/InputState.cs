@@ -63,25 +63,25 @@ namespace QuabeNix
 				if (CurrentGamePadStates[i].ThumbSticks.Left.X > 0.5 && LastGamePadStates[i].ThumbSticks.Left.X > 0.5)
 				{
 					r_keys[i].maintainingDirectional = true;
-					r_keys[i].maintainingDirection = 1;
+					r_keys[i].maintainingDirection = DIRECTION.RIGHT;
 					r_keys[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else if (CurrentGamePadStates[i].ThumbSticks.Left.X < -0.5 && LastGamePadStates[i].ThumbSticks.Left.X < -0.5)
 				{
 					r_keys[i].maintainingDirectional = true;
-					r_keys[i].maintainingDirection = 3;
+					r_keys[i].maintainingDirection = DIRECTION.LEFT;
 					r_keys[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else if (CurrentGamePadStates[i].ThumbSticks.Left.Y > 0.5 && LastGamePadStates[i].ThumbSticks.Left.Y > 0.5)
 				{
 					r_keys[i].maintainingDirectional = true;
-					r_keys[i].maintainingDirection = 0;
+					r_keys[i].maintainingDirection = DIRECTION.UP;
 					r_keys[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else if (CurrentGamePadStates[i].ThumbSticks.Left.Y < -0.5 && LastGamePadStates[i].ThumbSticks.Left.Y < -0.5)
 				{
 					r_keys[i].maintainingDirectional = true;
-					r_keys[i].maintainingDirection = 2;
+					r_keys[i].maintainingDirection = DIRECTION.DOWN;
 					r_keys[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else
@@ -90,7 +90,7 @@ namespace QuabeNix
 					// next hold waits 500 ms again before it first repeats.
 					r_keys[i].maintainingDirectional = false;
 					r_keys[i].maintainingTimer = 0;
-					r_keys[i].timeTillRepeat = 500;
+					r_keys[i].timeTillRepeat = KEYS.TIME_TILL_REPEAT;
 				}
 
 				if (r_keys[i].maintainingDirectional)
@@ -101,7 +101,7 @@ namespace QuabeNix
 					if (r_keys[i].timeTillRepeat <= 0)
 					{
 						r_keys[i].triggerNewKeyPress = true;
-						r_keys[i].timeTillRepeat = 100;
+						r_keys[i].timeTillRepeat = KEYS.REPEAT_DELAY;
 					}
 
 				}
@@ -112,32 +112,32 @@ namespace QuabeNix
 				if (CurrentGamePadStates[i].ThumbSticks.Right.X > 0.5 && LastGamePadStates[i].ThumbSticks.Right.X > 0.5)
 				{
 					r_keysRight[i].maintainingDirectional = true;
-					r_keysRight[i].maintainingDirection = 1;
+					r_keysRight[i].maintainingDirection = DIRECTION.RIGHT;
 					r_keysRight[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else if (CurrentGamePadStates[i].ThumbSticks.Right.X < -0.5 && LastGamePadStates[i].ThumbSticks.Right.X < -0.5)
 				{
 					r_keysRight[i].maintainingDirectional = true;
-					r_keysRight[i].maintainingDirection = 3;
+					r_keysRight[i].maintainingDirection = DIRECTION.LEFT;
 					r_keysRight[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else if (CurrentGamePadStates[i].ThumbSticks.Right.Y > 0.5 && LastGamePadStates[i].ThumbSticks.Right.Y > 0.5)
 				{
 					r_keysRight[i].maintainingDirectional = true;
-					r_keysRight[i].maintainingDirection = 0;
+					r_keysRight[i].maintainingDirection = DIRECTION.UP;
 					r_keysRight[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else if (CurrentGamePadStates[i].ThumbSticks.Right.Y < -0.5 && LastGamePadStates[i].ThumbSticks.Right.Y < -0.5)
 				{
 					r_keysRight[i].maintainingDirectional = true;
-					r_keysRight[i].maintainingDirection = 2;
+					r_keysRight[i].maintainingDirection = DIRECTION.DOWN;
 					r_keysRight[i].maintainingTimer += gametime.ElapsedGameTime.Milliseconds;
 				}
 				else
 				{
 					r_keysRight[i].maintainingDirectional = false;
 					r_keysRight[i].maintainingTimer = 0;
-					r_keysRight[i].timeTillRepeat = 500;
+					r_keysRight[i].timeTillRepeat = KEYS.TIME_TILL_REPEAT;
 				}
 
 				if (r_keysRight[i].maintainingDirectional)
@@ -146,7 +146,7 @@ namespace QuabeNix
 					if (r_keysRight[i].timeTillRepeat <= 0)
 					{
 						r_keysRight[i].triggerNewKeyPress = true;
-						r_keysRight[i].timeTillRepeat = 100;
+						r_keysRight[i].timeTillRepeat = KEYS.REPEAT_DELAY;
 					}
 
 				}
@@ -260,26 +260,26 @@ namespace QuabeNix
 
 				switch (dir)
 				{
-					case 0:
+					case DIRECTION.UP:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.Y > .5 && LastGamePadStates[i].ThumbSticks.Left.Y <= .5)
 							flag = true;
 						break;
-					case 1:
+					case DIRECTION.RIGHT:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.X > .5 && LastGamePadStates[i].ThumbSticks.Left.X <= .5)
 							flag = true;
 						break;
-					case 2:
+					case DIRECTION.DOWN:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.Y < -.5 && LastGamePadStates[i].ThumbSticks.Left.Y >= -.5)
 							flag = true;
 						break;
-					case 3:
+					case DIRECTION.LEFT:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.X < -.5 && LastGamePadStates[i].ThumbSticks.Left.X >= -.5)
 							flag = true;
 						break;
-					case 5:
-					case 6:
-					case 7:
-					case 8:
+					case DIRECTION.TOP_LEFT:
+					case DIRECTION.BOTTOM_LEFT:
+					case DIRECTION.BOTTOM_RIGHT:
+					case DIRECTION.TOP_RIGHT:
 						throw new Exception("isNewDirectional not implemented for intermediate cardinal points");
 				}
 				return flag;
@@ -308,42 +308,42 @@ namespace QuabeNix
 
 				switch (dir)
 				{
-					case 0:
+					case DIRECTION.UP:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.Y > .5)
 							flag = true;
 						break;
-					case 1:
+					case DIRECTION.RIGHT:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.X > .5)
 							flag = true;
 						break;
-					case 2:
+					case DIRECTION.DOWN:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.Y < -.5)
 							flag = true;
 						break;
-					case 3:
+					case DIRECTION.LEFT:
 						if (CurrentGamePadStates[i].ThumbSticks.Left.X < -.5)
 							flag = true;
 						break;
-					case 8:
-						if (isDirectional(0, controllingPlayer, out playerIndex) && isDirectional(1, controllingPlayer, out playerIndex))
+					case DIRECTION.TOP_RIGHT:
+						if (isDirectional(DIRECTION.UP, controllingPlayer, out playerIndex) && isDirectional(DIRECTION.RIGHT, controllingPlayer, out playerIndex))
 						{
 							flag = true;
 						}
 						break;
-					case 7:
-						if (isDirectional(2, controllingPlayer, out playerIndex) && isDirectional(1, controllingPlayer, out playerIndex))
+					case DIRECTION.BOTTOM_RIGHT:
+						if (isDirectional(DIRECTION.DOWN, controllingPlayer, out playerIndex) && isDirectional(DIRECTION.RIGHT, controllingPlayer, out playerIndex))
 						{
 							flag = true;
 						}
 						break;
-					case 6:
-						if (isDirectional(2, controllingPlayer, out playerIndex) && isDirectional(3, controllingPlayer, out playerIndex))
+					case DIRECTION.BOTTOM_LEFT:
+						if (isDirectional(DIRECTION.DOWN, controllingPlayer, out playerIndex) && isDirectional(DIRECTION.LEFT, controllingPlayer, out playerIndex))
 						{
 							flag = true;
 						}
 						break;
-					case 5:
-						if (isDirectional(0, controllingPlayer, out playerIndex) && isDirectional(3, controllingPlayer, out playerIndex))
+					case DIRECTION.TOP_LEFT:
+						if (isDirectional(DIRECTION.UP, controllingPlayer, out playerIndex) && isDirectional(DIRECTION.LEFT, controllingPlayer, out playerIndex))
 						{
 							flag = true;
 						}
@@ -376,23 +376,23 @@ namespace QuabeNix
 
 				switch (dir)
 				{
-					case 0:
+					case DIRECTION.UP:
 						if (CurrentGamePadStates[i].ThumbSticks.Right.Y > .9 && LastGamePadStates[i].ThumbSticks.Right.Y <= .9)
 							flag = true;
 						break;
-					case 1:
+					case DIRECTION.RIGHT:
 						if (CurrentGamePadStates[i].ThumbSticks.Right.X > .9 && LastGamePadStates[i].ThumbSticks.Right.X <= .9)
 							flag = true;
 						break;
-					case 2:
+					case DIRECTION.DOWN:
 						if (CurrentGamePadStates[i].ThumbSticks.Right.Y < -.9 && LastGamePadStates[i].ThumbSticks.Right.Y >= -.9)
 							flag = true;
 						break;
-					case 3:
+					case DIRECTION.LEFT:
 						if (CurrentGamePadStates[i].ThumbSticks.Right.X < -.9 && LastGamePadStates[i].ThumbSticks.Right.X >= -.9)
 							flag = true;
 						break;
-					case 4:
+					case DIRECTION.CENTER:
 						if (CurrentGamePadStates[i].ThumbSticks.Right.LengthSquared() < .2 && LastGamePadStates[i].ThumbSticks.Right.LengthSquared() > .2)
 							flag = true;
 						break;
@@ -515,12 +515,12 @@ namespace QuabeNix
 		/// <summary>
 		/// The argument is ignored. Only this constructor sets the initial 500 ms delay.
 		/// </summary>
-		public repeatingKeys(int hola)
+		public repeatingKeys(int unused)
 		{
 			maintainingDirectional = false;
 			maintainingTimer = 0;
 			maintainingDirection = 0;
-			timeTillRepeat = 500;
+			timeTillRepeat = KEYS.TIME_TILL_REPEAT;
 			triggerNewKeyPress = false;
 
 		}
