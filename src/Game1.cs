@@ -377,7 +377,7 @@ namespace QuabeNix
         /// The parameter is unused and only serves to give the struct a constructor with default
         /// progress: 4 colours, 3 gem flags, 12 mini-game flags and one flag per achievement name.
         /// </summary>
-        public HighScoreData(int hola)
+        public HighScoreData(int unused)
             : this()
         {
             Achievement = new bool[TEXT.ACHIEVE_NAMES.Length];
@@ -425,11 +425,11 @@ namespace QuabeNix
 
         public static long time = 0; //Tiempo de cada nivel
 
-        public static int playerLife = 150;//Vida de la base del jugador en un nivel
+        public static int playerLife = STATS.PLAYER_LIFE;//Vida de la base del jugador en un nivel
 
-        public static int dinoLife = 150;//Vida de la base de los dinosaurios en un nivel
+        public static int dinoLife = STATS.DINO_STARTING_LIVES;//Vida de la base de los dinosaurios en un nivel
 
-        public static int totalDinoLife = 150;
+        public static int totalDinoLife = STATS.DINO_STARTING_LIVES;
 
         public static bool[] unlockedGems = new bool[3]; 
 
@@ -459,9 +459,9 @@ namespace QuabeNix
             for (int i = 0; i < STATS.HUMAN_LIFE.Count(); i++) { humanSpawn[i] = 0; }
 
             time = 0;
-            playerLife = 150;
-            dinoLife = 150;
-            totalDinoLife = 150;
+            playerLife = STATS.PLAYER_LIFE;
+            dinoLife = STATS.DINO_STARTING_LIVES;
+            totalDinoLife = STATS.DINO_STARTING_LIVES;
             for (int i = 0; i < 3; i++) { unlockedGems[i] = false; }
             for (int i = 0; i < TEXT.ACHIEVE_NAMES.Length; i++) { Achievement[i] = false; }
             for (int i= 0; i < 12; i++) { unlockedMiniGames[i] = false; }
@@ -473,10 +473,10 @@ namespace QuabeNix
             for (int i = 0; i < STATS.DINO_ATTACK.Count(); i++) { dinosKilled[i] = 0; }
             for (int i = 0; i < STATS.HUMAN_LIFE.Count(); i++) { humanSpawn[i] = 0; }
             time = 0;
-            playerLife = 150;
+            playerLife = STATS.PLAYER_LIFE;
             // Enemy base life grows 2% with each normal level, truncated. Example:
             // normalLevelCounter 10 gives 150 * 1.02^10 = 182.8, stored as 182.
-            dinoLife = (int)(150 * Math.Pow(1.02, normalLevelCounter));
+            dinoLife = (int)(STATS.DINO_STARTING_LIVES * Math.Pow(1.02, normalLevelCounter));
             totalDinoLife = dinoLife;
         }
         public static int getRealLevel()
@@ -489,7 +489,7 @@ namespace QuabeNix
             MusicManager.regulatePitch();
             // A level counts as perfect when the player's own base still has full 150 life:
             // playerLife when playing as humans, dinoLife when playing as dinos.
-            if (playerLife == 150 && PuyoScreen.PLAY_AS_DINOS == false || dinoLife == 150 && PuyoScreen.PLAY_AS_DINOS == true)
+            if (playerLife == STATS.PLAYER_LIFE && PuyoScreen.PLAY_AS_DINOS == false || dinoLife == STATS.DINO_STARTING_LIVES && PuyoScreen.PLAY_AS_DINOS == true)
                 subsequentPerfects++;
             else
                 subsequentPerfects = 0;
@@ -502,11 +502,11 @@ namespace QuabeNix
 
             if (PuyoScreen.PLAY_AS_DINOS)
             {
-                dinoLife = 150;
+                dinoLife = STATS.DINO_STARTING_LIVES;
             }
             else
             {
-                playerLife = 150;
+                playerLife = STATS.PLAYER_LIFE;
             }
             // The level index moves forward before the lookups below, so LevelManager.level[level]
             // describes the level about to begin.
@@ -524,13 +524,13 @@ namespace QuabeNix
                 normalLevelCounter++;
                 if (PuyoScreen.PLAY_AS_DINOS)
                 {
-                    playerLife = (int)(150 * Math.Pow(1.02, normalLevelCounter));
-                    totalPlayerLife = (int)playerLife;
+                    playerLife = (int)(STATS.PLAYER_LIFE * Math.Pow(1.02, normalLevelCounter));
+                    totalPlayerLife = playerLife;
                 }
                 else
                 {
-                    dinoLife = (int)(150 * Math.Pow(1.02, normalLevelCounter));
-                    totalDinoLife = (int)dinoLife;
+                    dinoLife = (int)(STATS.DINO_STARTING_LIVES * Math.Pow(1.02, normalLevelCounter));
+                    totalDinoLife = dinoLife;
                 }
             }
 
