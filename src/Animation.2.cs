@@ -52,8 +52,8 @@ namespace QuabeNix
             }
 
             // Frames run row by row: with countX 5, frame 12 is column 2, row 2.
-            int x = (int)((frame % countX) * getModuleWidth());
-            int y = (int)(Math.Floor((double)(frame / countX)) * getModuleHeight());
+            int x = (frame % countX) * getModuleWidth();
+            int y = frame / countX * getModuleHeight();
             return new Rectangle(x, y, getModuleWidth(), getModuleHeight());
         }
         public Color[] getModulePixels(int frame)
@@ -62,8 +62,8 @@ namespace QuabeNix
             int width = getModuleWidth();
             Color[] pixel = new Color[width * height];
 
-            int x = (int)((frame % countX) * width);
-            int y = (int)(Math.Floor((double)(frame / countX)) * height);
+            int x = (frame % countX) * width;
+            int y = frame / countX * height;
             try
             {
                 // Any read failure is swallowed, returning the zero-filled array.

@@ -51,7 +51,7 @@ namespace QuabeNix
                     midPoint = (s.start + s.end) / 2;
                     // The midpoint is pushed along the unit perpendicular of the segment. A
                     // zero-length segment would normalise to NaN.
-                    midPoint += Vector2.Normalize(new Vector2(-(s.end - s.start).Y, (s.end - s.start).X)) * Game1.NextRandom((int)-range, (int)range); // se sourcean los nuevos nodos.
+                    midPoint += Vector2.Normalize(new Vector2(-(s.end - s.start).Y, (s.end - s.start).X)) * Game1.NextRandom(-range, range); // se sourcean los nuevos nodos.
 
                    segsToAdd.Add(new Segment(s.start, midPoint));
                    segsToAdd.Add(new Segment(midPoint, s.end));
