@@ -10,7 +10,7 @@ namespace PuyoDefense.Tests
 {
     public class BootTests
     {
-        // J1: the logo fades in, holds, fades out and hands over to the main menu.
+        // The logo fades in, holds, fades out and hands over to the main menu.
         [Fact]
         public void LogoGivesWayToMainMenu()
         {

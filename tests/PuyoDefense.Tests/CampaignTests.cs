@@ -20,7 +20,7 @@ namespace PuyoDefense.Tests
                 cells[column, j] = colour;
         }
 
-        // J3: egg 2 opens the level; a broken group sends its caveman down the lane the right
+        // Egg 2 opens the level; a broken group sends its caveman down the lane the right
         // stick picked; dinos walk in from the right; the dino base at 0 wins.
         [Fact]
         public void HumanLevelSpawnsCavemenAndIsWonOnTheDinoBase()
@@ -49,7 +49,7 @@ namespace PuyoDefense.Tests
             Assert.True((bool)TestGame.Get(TestGame.Until<debriefingScreen>(5), "win"));
         }
 
-        // J3: on a river level a land caveman summoned on a water lane is refused with a message.
+        // On a river level a land caveman summoned on a water lane is refused with a message.
         [Fact]
         public void CavemanOnTheWrongTerrainIsRefused()
         {
@@ -64,7 +64,7 @@ namespace PuyoDefense.Tests
             Assert.Contains(ActorManager.messages, m => !m.isIdle && m.message == "That caveman does not go there");
         }
 
-        // J3: a stone in the top row, or the player's base under 0, loses the level.
+        // A stone in the top row, or the player's base under 0, loses the level.
         [Fact]
         public void FullBoardOrFallenBaseLoses()
         {
@@ -86,7 +86,7 @@ namespace PuyoDefense.Tests
             ActorManager.updateActors(ms);
         }
 
-        // J4: the first egg 2 runs the tutorial; A steps its texts, play moves its action steps;
+        // The first egg 2 runs the tutorial; A steps its texts, play moves its action steps;
         // at its end the viewed flag is saved and the real level starts.
         [Fact]
         public void TutorialStepsThroughAndStartsTheLevel()
@@ -111,7 +111,7 @@ namespace PuyoDefense.Tests
             Assert.Contains("<tutorialViewed>true</tutorialViewed>", TestGame.SavedFile());
         }
 
-        // J13 and J14: a won odd level counts up, shows the unlocked caveman, then moves on to
+        // A won odd level counts up, shows the unlocked caveman, then moves on to
         // the next level and saves; a lost one goes back to the menu where it was.
         [Fact]
         public void DebriefingShowsUnlocksThenGoesToTheNextLevel()
@@ -142,7 +142,7 @@ namespace PuyoDefense.Tests
             Assert.Equal(4, Score.level);
         }
 
-        // J14: real level 7 unlocks the rainbow stone; a third cascade in a row earns trophy 3.
+        // Real level 7 unlocks the rainbow stone; a third cascade in a row earns trophy 3.
         [Fact]
         public void GemUnlockAndCascadeTrophyAreQueued()
         {
@@ -160,7 +160,7 @@ namespace PuyoDefense.Tests
             Assert.Contains(TestGame.Manager.unlockedThings, s => s is newGemScreen);
         }
 
-        // J9: past eight types the roster is picked first; Start needs exactly eight.
+        // Past eight types the roster is picked first; Start needs exactly eight.
         [Fact]
         public void UnitSelectStartsTheLevelWithEightPicked()
         {
@@ -199,7 +199,7 @@ namespace PuyoDefense.Tests
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, (System.Collections.Generic.List<int>)TestGame.Get(level, "dinosToUse"));
         }
 
-        // J15 and J5: the last human level switches sides, the dino levels drive the right board
+        // The last human level switches sides, the dino levels drive the right board
         // against cavemen from the left, and the end of the dino campaign raises the difficulty.
         [Fact]
         public void CampaignEndSwitchesSidesAndRaisesDifficulty()

@@ -10,7 +10,7 @@ namespace PuyoDefense.Tests
 {
     public class MenuTests
     {
-        // J2: the held left stick picks the egg, as mainMenu reads it; A or Start opens it once
+        // The held left stick picks the egg, as mainMenu reads it; A or Start opens it once
         // the egg has cracked.
         [Fact]
         public void HeldStickPicksTheEggAndStartOpensIt()
@@ -32,7 +32,7 @@ namespace PuyoDefense.Tests
             TestGame.Until<HelpScreen>(200);
         }
 
-        // J10: two pads take a side each, agree on a place unlocked by the campaign, pick their
+        // Two pads take a side each, agree on a place unlocked by the campaign, pick their
         // eight, and the two-board match names its winner as "player N".
         [Fact]
         public void VersusRunsFromSideChoiceToTheWinner()
@@ -86,7 +86,7 @@ namespace PuyoDefense.Tests
             Assert.Same(menu, TestGame.Top);
         }
 
-        // J16: Start pauses; resume, options and end game do what they say.
+        // Start pauses; resume, options and end game do what they say.
         [Fact]
         public void PauseMenuResumesOpensOptionsAndEndsTheGame()
         {
@@ -112,7 +112,7 @@ namespace PuyoDefense.Tests
             Assert.DoesNotContain(level, TestGame.Manager.GetScreens());
         }
 
-        // J17: volumes move by 10 within 10..100, the axis toggles, RESET DATA clears progress
+        // Volumes move by 10 within 10..100, the axis toggles, RESET DATA clears progress
         // and saves once confirmed.
         [Fact]
         public void OptionsChangeVolumesAxisAndResetProgress()
@@ -158,7 +158,7 @@ namespace PuyoDefense.Tests
             }
         }
 
-        // J18: the special-stones page shows only once gem 0 is unlocked; the pages browse the
+        // The special-stones page shows only once gem 0 is unlocked; the pages browse the
         // unlocked types, and past the human campaign the locked dinos too.
         [Fact]
         public void HelpMenuPagesAndBrowsing()
@@ -188,7 +188,7 @@ namespace PuyoDefense.Tests
             Assert.Same(menu, TestGame.Top);
         }
 
-        // J19: only A leaves the trophy room.
+        // Only A leaves the trophy room.
         [Fact]
         public void TrophyRoomIsLeftWithA()
         {
@@ -203,7 +203,7 @@ namespace PuyoDefense.Tests
             Assert.Same(menu, TestGame.Top);
         }
 
-        // J21: unpaid, versus and the mini-games stay shut; after six minutes the purchase screen
+        // Unpaid, versus and the mini-games stay shut; after six minutes the purchase screen
         // comes once; with nobody signed in A asks to sign in and B quits.
         [Fact]
         public void TrialKeepsFullGameShutAndTheBuyScreenQuits()
@@ -231,7 +231,7 @@ namespace PuyoDefense.Tests
             Assert.True(TestGame.ExitRequested());
         }
 
-        // J22: the exit egg asks first; B stays, A closes the last screen and exits the game.
+        // The exit egg asks first; B stays, A closes the last screen and exits the game.
         [Fact]
         public void ExitEggAsksBeforeQuitting()
         {

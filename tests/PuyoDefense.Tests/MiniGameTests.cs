@@ -11,7 +11,7 @@ namespace PuyoDefense.Tests
 {
     public class MiniGameTests
     {
-        // J6: tapping A outruns the dino; the win unlocks the next run and is saved; Start on the
+        // Tapping A outruns the dino; the win unlocks the next run and is saved; Start on the
         // debriefing goes on with the campaign.
         [Fact]
         public void RunIsWonByTappingAndTheCampaignGoesOn()
@@ -33,7 +33,7 @@ namespace PuyoDefense.Tests
             Assert.IsType<PuyoScreen>(TestGame.Top);
         }
 
-        // J6: standing still, the dino catches the runner; crossing the line with the dino at
+        // Standing still, the dino catches the runner; crossing the line with the dino at
         // the runner's heels is still a win, with one debriefing.
         [Fact]
         public void RunIsLostWhenCaught()
@@ -49,7 +49,7 @@ namespace PuyoDefense.Tests
             Assert.Single(TestGame.Manager.GetScreens().OfType<RunDebriefingScreen>());
         }
 
-        // J7: food dropped from the parent right over the hatchling feeds it; two catches make
+        // Food dropped from the parent right over the hatchling feeds it; two catches make
         // it fly off, a win with full accuracy.
         [Fact]
         public void FeedingTheHatchlingWins()
@@ -85,7 +85,7 @@ namespace PuyoDefense.Tests
             return false;
         }
 
-        // J12: after the instructions, each tray unit is taken with A and set down in a dino's
+        // After the instructions, each tray unit is taken with A and set down in a dino's
         // row; once all are down the fight runs to its end.
         [Fact]
         public void PuzzleRunsOnceAllUnitsArePlaced()
@@ -109,7 +109,7 @@ namespace PuyoDefense.Tests
             Assert.Equal(28, Score.level);
         }
 
-        // J11: behind the trial check, the grid starts an unlocked mini-game outside the
+        // Behind the trial check, the grid starts an unlocked mini-game outside the
         // campaign, and its debriefing returns to the grid.
         [Fact]
         public void ReplayGridStartsUnlockedGamesOutsideTheCampaign()
@@ -145,7 +145,7 @@ namespace PuyoDefense.Tests
             }
         }
 
-        // J8: the stick aims (its Y flipped by the inverted-axis option), A fires, the stone that
+        // The stick aims (its Y flipped by the inverted-axis option), A fires, the stone that
         // meets a dino's pixels takes its life; the clock running out wins, an escaped dino loses.
         [Fact]
         public void SlingshotHitsDinosAndIsWonOnTheClock()

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace PuyoDefense.Tests
 {
-    // J20: progress goes to save.lst in the "Jurassic" container and comes back into Score.
+    // Progress goes to save.lst in the "Jurassic" container and comes back into Score.
     public class SaveLoadTests
     {
         static string NewStorageFolder()
