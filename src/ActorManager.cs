@@ -461,11 +461,11 @@ namespace QuabeNix
         /// </summary>
         public static void init()
         {
-            for (int i = 0; i < 200; i++)
+            for (int i = 0; i < SETTINGS.MAX_PARTICLES; i++)
                 particles.Add(new Particle());
-            for (int i = 0; i < 5; i++)
+            for (int i = 0; i < SETTINGS.MAX_MESSAGES; i++)
                 messages.Add(new TempMessage());
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < SETTINGS.MAX_POWER_UPS; i++)
                 powerUps.Add(new PowerUp());
         }
         static int bubbleTimer = 0;
