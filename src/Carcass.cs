@@ -9,7 +9,7 @@ namespace QuabeNix
     /// </summary>
     class Carcass : Actor
     {
-        int carcassTimer = 4000;
+        int carcassTimer = CARCASS.DURATION_BEFORE_FLASH;
         public int offset = 0;
         public Carcass(Vector2 pos, Animation anim) : 
             base(pos, Vector2.Zero, anim)
@@ -19,7 +19,7 @@ namespace QuabeNix
             this.lives = -1;
             this.color = Color.White;
             this.Position = pos;
-            carcassTimer = 4000;
+            carcassTimer = CARCASS.DURATION_BEFORE_FLASH;
         }
         /// <summary>
         /// Resets every field that update changes, so an idle carcass can be used again; velocity
@@ -32,7 +32,7 @@ namespace QuabeNix
             IsIdle = false;
             Anim = anim;
             Position = pos;
-            carcassTimer = 4000;
+            carcassTimer = CARCASS.DURATION_BEFORE_FLASH;
             offset = 0;
         }
 
@@ -65,7 +65,7 @@ namespace QuabeNix
                     animTimer += timer;
                     // The death animation plays once at one frame per 50 ms and stops on its last
                     // frame.
-                    if (Frame < this.anim.count - 1 && animTimer > 50)
+                    if (Frame < this.anim.count - 1 && animTimer > CARCASS.ANIM_SPEED)
                     {
                         animTimer = 0;
                         Frame += 1;
@@ -89,7 +89,7 @@ namespace QuabeNix
                 {
                     // For the last 1000 ms the alpha is random each update, which makes the body
                     // flicker.
-                    if (carcassTimer > -1000)
+                    if (carcassTimer > -CARCASS.FLASH_DURATION)
                     {
                         this.color.A = (byte)Game1.NextRandom(255);
                     }

@@ -61,7 +61,7 @@ namespace QuabeNix
                 {
                     // A trail particle in a random direction, with the rotation spread over about
                     // -pi..pi.
-                    ActorManager.addParticle(Position, Vector2.Normalize(Vector2.Transform(velocity, Matrix.CreateRotationZ(Game1.NextRandom(628) / 100 - (float)(Math.PI)))) / 7, color, (float)(int)Game1.NextRandom(0, 12));
+                    ActorManager.addParticle(Position, Vector2.Normalize(Vector2.Transform(velocity, Matrix.CreateRotationZ(Game1.NextRandom(628) / 100 - (float)(Math.PI)))) / 7, color, Game1.NextRandom(0, 12));
                     // Arrival within 10 pixels (squared distance 100) bursts and spawns the unit
                     // at the target.
                     if (Vector2.DistanceSquared(Position, target - 100 * Vector2.UnitY) < 100)

@@ -20,7 +20,7 @@ namespace QuabeNix
 		public override void Draw(SpriteBatch sb)
 		{
 			// The rock is drawn under the body only until it has been dropped.
-			if(!released)sb.Draw(PuyoScreen.t_rock, Position + new Vector2(0,30), PuyoScreen.a_rock.getCurrentModuleRect(0), Color.White,
+			if(!released)sb.Draw(PuyoScreen.t_rock, Position + new Vector2(PTERADON.ROCK_OFFSET_X, PTERADON.ROCK_OFFSET_Y), PuyoScreen.a_rock.getCurrentModuleRect(0), Color.White,
 			                0, new Vector2((PuyoScreen.a_rock.getModuleWidth()/2),PuyoScreen.a_rock.getModuleHeight()),
 			                1, SpriteEffects.None, 0);
 			sb.Draw(Anim.texture, Position + Vector2.UnitY*70 , 
@@ -48,7 +48,7 @@ namespace QuabeNix
 							// Set before the rock is created so that only one rock is ever
 							// dropped. The break stops scanning once it has been released.
 							released = true;
-							DinoProjectile rock = new DinoProjectile(Position + new Vector2(0,30), -Vector2.UnitX*5,19, PuyoScreen.a_rock, PuyoScreen.a_rock);
+							DinoProjectile rock = new DinoProjectile(Position + new Vector2(PTERADON.ROCK_OFFSET_X, PTERADON.ROCK_OFFSET_Y), -Vector2.UnitX*5,(int)DINO_NAME.ROCK, PuyoScreen.a_rock, PuyoScreen.a_rock);
 						// The rock gains 1 downward each update, so it falls in an arc.
 						rock.acceleration = Vector2.UnitY;
 						// The rock goes into the pending list rather than straight into units,

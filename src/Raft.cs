@@ -123,7 +123,7 @@ namespace QuabeNix
                     // The first check keeps the UNIT_TERRAIN lookup inside the array. Only active
                     // land units within 10 pixels are picked up.
                     if (unit.type < STATS.UNIT_TERRAIN.Length)
-                    if (STATS.UNIT_TERRAIN[unit.type] == (int)LANE_TYPE.LAND && ! unit.IsIdle)
+                    if (STATS.UNIT_TERRAIN[unit.type] == LANE_TYPE.LAND && ! unit.IsIdle)
                     if ((unit.Position - Position).Length() < 10 )
                     {
                         unit.IsIdle = true;
