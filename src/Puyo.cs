@@ -97,15 +97,15 @@ namespace QuabeNix
                 switch (color_type)
                 {
 
-                    case 25:
+                    case COLORS.MULTI:
                         // Special stones all share one frame counter, so every stone of a kind
                         // animates in step.
                         sb.Draw(PuyoScreen.a_multi.texture, this.Position + Vector2.One * 70, new Rectangle?(PuyoScreen.a_multi.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_multi.count)), Color.White);
                         break;
-                    case 26:
+                    case COLORS.FLASH:
                         sb.Draw(PuyoScreen.a_flash.texture, this.Position + Vector2.One * 70, new Rectangle?(PuyoScreen.a_flash.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_flash.count)), Color.White);
                         break;
-                    case 27:
+                    case COLORS.BOMB:
                         sb.Draw(PuyoScreen.a_bomb.texture, this.Position + Vector2.One * 70, new Rectangle?(PuyoScreen.a_bomb.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_bomb.count)), Color.White);
                         break;
                 }
@@ -126,13 +126,13 @@ namespace QuabeNix
                 switch (color_type)
                 {
 
-                    case 25:
+                    case COLORS.MULTI:
                         sb.Draw(PuyoScreen.a_multi.texture, this.Position + puyoOffset, new Rectangle?(PuyoScreen.a_multi.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_multi.count)), Color.White);
                         break;
-                    case 26:
+                    case COLORS.FLASH:
                         sb.Draw(PuyoScreen.a_flash.texture, this.Position + puyoOffset, new Rectangle?(PuyoScreen.a_flash.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_flash.count)), Color.White);
                         break;
-                    case 27:
+                    case COLORS.BOMB:
                         sb.Draw(PuyoScreen.a_bomb.texture, this.Position + puyoOffset, new Rectangle?(PuyoScreen.a_bomb.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_bomb.count)), Color.White);
                         break;
                 }

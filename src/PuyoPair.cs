@@ -52,13 +52,13 @@ namespace QuabeNix
             {
                 switch (Left)
                 {
-                    case 25:
+                    case COLORS.MULTI:
                         sb.Draw(PuyoScreen.a_multi.texture, this.Position + Vector2.One * 70, PuyoScreen.a_multi.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_multi.count), Color.White);
                         break;
-                    case 26:
+                    case COLORS.FLASH:
                         sb.Draw(PuyoScreen.a_flash.texture, this.Position + Vector2.One * 70, PuyoScreen.a_flash.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_flash.count), Color.White);
                         break;
-                    case 27:
+                    case COLORS.BOMB:
                         sb.Draw(PuyoScreen.a_bomb.texture, this.Position + Vector2.One * 70, PuyoScreen.a_bomb.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_bomb.count), Color.White);
                         break;
                 }
@@ -70,13 +70,13 @@ namespace QuabeNix
             {
                 switch (Right)
                 {
-                    case 25:
+                    case COLORS.MULTI:
                         sb.Draw(PuyoScreen.a_multi.texture, this.Position + rightOffset + Vector2.One * 70, PuyoScreen.a_multi.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_multi.count), Color.White);
                         break;
-                    case 26:
+                    case COLORS.FLASH:
                         sb.Draw(PuyoScreen.a_flash.texture, this.Position + rightOffset + Vector2.One * 70, PuyoScreen.a_flash.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_flash.count), Color.White);
                         break;
-                    case 27:
+                    case COLORS.BOMB:
                         sb.Draw(PuyoScreen.a_bomb.texture, this.Position + rightOffset + Vector2.One * 70, PuyoScreen.a_bomb.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_bomb.count), Color.White);
                         break;
                 }
@@ -96,13 +96,13 @@ namespace QuabeNix
             {
                 switch (Left)
                 {
-                    case 25:
+                    case COLORS.MULTI:
                         sb.Draw(PuyoScreen.a_multi.texture, this.Position + puyoOffset, PuyoScreen.a_multi.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_multi.count), Color.White);
                         break;
-                    case 26:
+                    case COLORS.FLASH:
                         sb.Draw(PuyoScreen.a_flash.texture, this.Position + puyoOffset, PuyoScreen.a_flash.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_flash.count), Color.White);
                         break;
-                    case 27:
+                    case COLORS.BOMB:
                         sb.Draw(PuyoScreen.a_bomb.texture, this.Position + puyoOffset, PuyoScreen.a_bomb.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_bomb.count), Color.White);
                         break;
                 }
@@ -114,13 +114,13 @@ namespace QuabeNix
             {
                 switch (Right)
                 {
-                    case 25:
+                    case COLORS.MULTI:
                         sb.Draw(PuyoScreen.a_multi.texture, this.Position + rightOffset + puyoOffset, PuyoScreen.a_multi.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_multi.count), Color.White);
                         break;
-                    case 26:
+                    case COLORS.FLASH:
                         sb.Draw(PuyoScreen.a_flash.texture, this.Position + rightOffset + puyoOffset, PuyoScreen.a_flash.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_flash.count), Color.White);
                         break;
-                    case 27:
+                    case COLORS.BOMB:
                         sb.Draw(PuyoScreen.a_bomb.texture, this.Position + rightOffset + puyoOffset, PuyoScreen.a_bomb.getCurrentModuleRect(PuyoScreen.puyoFrame % PuyoScreen.a_bomb.count), Color.White);
                         break;
                 }

@@ -129,10 +129,10 @@ namespace QuabeNix
         protected static Texture2D sky;
         public static Animation a_ficha;
 
-        private int boardState = 0;
+        private int boardState = BOARD.STATE_READY_FOR_NEW_PAIR;
         private Texture2D blood;
         protected int P2cascades;
-        private int P2boardState = 0;
+        private int P2boardState = BOARD.STATE_READY_FOR_NEW_PAIR;
         private PlayerIndex secondPlayer;
         private Emiter waterfall;
 
@@ -727,7 +727,7 @@ namespace QuabeNix
                     resetCheckMatrix();
                     // Empty cells and the 25 wildcard never start a group. A wildcard is only
                     // counted when a real colour's search reaches it.
-                    if (playfield[i, j] != -1 && !confirmedPosition[i, j]&& playfield[i,j]!=25)
+                    if (playfield[i, j] != -1 && !confirmedPosition[i, j]&& playfield[i,j]!=COLORS.MULTI)
                     {
                         group = checkSurroundingGems(i, j, playfield[i, j]);
                         // The group must exceed the type's break point plus the difficulty. For
@@ -790,7 +790,7 @@ namespace QuabeNix
                 for (int j = 0; j < 12; j++)
                 {
                     resetCheckMatrixP2();
-                    if (P2playfield[i, j] != -1 && !P2confirmedPosition[i, j]&&P2playfield[i,j]!=25)
+                    if (P2playfield[i, j] != -1 && !P2confirmedPosition[i, j]&&P2playfield[i,j]!=COLORS.MULTI)
                     {
                         group = checkSurroundingGemsP2(i, j, P2playfield[i, j]);
                         // Player-two side of the break test, using the dino break-point table in
@@ -1157,7 +1157,7 @@ namespace QuabeNix
 
             if (x > 0)
                 if (!checkedPosition[x - 1, y])
-                    if (playfield[x - 1, y] == type || playfield[x - 1, y] == 25)
+                    if (playfield[x - 1, y] == type || playfield[x - 1, y] == COLORS.MULTI)
                     {
                         group++;
                         checkedPosition[x - 1, y] = true;
@@ -1165,7 +1165,7 @@ namespace QuabeNix
                     }
             if (x < 5)
                 if (!checkedPosition[x + 1, y])
-                    if (playfield[x + 1, y] == type || playfield[x + 1, y] == 25)
+                    if (playfield[x + 1, y] == type || playfield[x + 1, y] == COLORS.MULTI)
                     {
                         group++;
                         checkedPosition[x + 1, y] = true;
@@ -1173,7 +1173,7 @@ namespace QuabeNix
                     }
             if (y > 0)
                 if (!checkedPosition[x, y - 1])
-                    if (playfield[x, y - 1] == type || playfield[x, y - 1] == 25)
+                    if (playfield[x, y - 1] == type || playfield[x, y - 1] == COLORS.MULTI)
                     {
                         group++;
                         checkedPosition[x, y - 1] = true;
@@ -1181,7 +1181,7 @@ namespace QuabeNix
                     }
             if (y < 11)
                 if (!checkedPosition[x, y + 1])
-                    if (playfield[x, y + 1] == type || playfield[x, y + 1] == 25)
+                    if (playfield[x, y + 1] == type || playfield[x, y + 1] == COLORS.MULTI)
                     {
                         group++;
                         checkedPosition[x, y + 1] = true;
@@ -1200,7 +1200,7 @@ namespace QuabeNix
 
             if (x > 0)
                 if (!P2checkedPosition[x - 1, y])
-                    if (P2playfield[x - 1, y] == type || P2playfield[x - 1, y] == 25)
+                    if (P2playfield[x - 1, y] == type || P2playfield[x - 1, y] == COLORS.MULTI)
                     {
                         group++;
                         P2checkedPosition[x - 1, y] = true;
@@ -1208,7 +1208,7 @@ namespace QuabeNix
                     }
             if (x < 5)
                 if (!P2checkedPosition[x + 1, y])
-                    if (P2playfield[x + 1, y] == type || P2playfield[x + 1, y] == 25)
+                    if (P2playfield[x + 1, y] == type || P2playfield[x + 1, y] == COLORS.MULTI)
                     {
                         group++;
                         P2checkedPosition[x + 1, y] = true;
@@ -1216,7 +1216,7 @@ namespace QuabeNix
                     }
             if (y > 0)
                 if (!P2checkedPosition[x, y - 1])
-                    if (P2playfield[x, y - 1] == type || P2playfield[x, y - 1] == 25)
+                    if (P2playfield[x, y - 1] == type || P2playfield[x, y - 1] == COLORS.MULTI)
                     {
                         group++;
                         P2checkedPosition[x, y - 1] = true;
@@ -1224,7 +1224,7 @@ namespace QuabeNix
                     }
             if (y < 11)
                 if (!P2checkedPosition[x, y + 1])
-                    if (P2playfield[x, y + 1] == type || P2playfield[x, y + 1] == 25)
+                    if (P2playfield[x, y + 1] == type || P2playfield[x, y + 1] == COLORS.MULTI)
                     {
                         group++;
                         P2checkedPosition[x, y + 1] = true;
@@ -1282,20 +1282,20 @@ namespace QuabeNix
             // test. With 26 locked, rolls 0 to 4 all give 25.
             int k = Game1.NextRandom(200);
             if (k <= 1 && Score.unlockedGems[1])
-                nextPairLeft = 26;
+                nextPairLeft = COLORS.FLASH;
             else if (k <= 4 && Score.unlockedGems[0])
-                nextPairLeft = 25;
+                nextPairLeft = COLORS.MULTI;
             else if (k <= 5 && Score.unlockedGems[2])
-                nextPairLeft = 27;
+                nextPairLeft = COLORS.BOMB;
 
             // The right half is rolled on its own, so both halves of a pair can be specials.
             k = Game1.NextRandom(200);
             if (k <= 1 && Score.unlockedGems[1])
-                nextPairRight = 26;
+                nextPairRight = COLORS.FLASH;
             else if (k <= 4 && Score.unlockedGems[0])
-                nextPairRight = 25;
+                nextPairRight = COLORS.MULTI;
             else if (k <= 5 && Score.unlockedGems[2])
-                nextPairRight = 27;
+                nextPairRight = COLORS.BOMB;
         }
 
         public void chooseNextBallsP2()
@@ -1307,19 +1307,19 @@ namespace QuabeNix
             // unlocks are shared between the sides.
             int k = Game1.NextRandom(200);
             if (k <= 1 && Score.unlockedGems[1])
-                P2nextPairLeft = 26;
+                P2nextPairLeft = COLORS.FLASH;
             else if (k <= 4 && Score.unlockedGems[0])
-                P2nextPairLeft = 25;
+                P2nextPairLeft = COLORS.MULTI;
             else if(k<=5&&Score.unlockedGems[2])
-                P2nextPairLeft = 27;
+                P2nextPairLeft = COLORS.BOMB;
 
             k = Game1.NextRandom(200);
             if (k <= 1 && Score.unlockedGems[1])
-                P2nextPairRight = 26;
+                P2nextPairRight = COLORS.FLASH;
             else if (k <= 4 && Score.unlockedGems[0])
-                P2nextPairRight = 25;
+                P2nextPairRight = COLORS.MULTI;
             else if(k<=5&&Score.unlockedGems[2])
-                P2nextPairRight = 27;
+                P2nextPairRight = COLORS.BOMB;
         }
 
         /// <summary>
@@ -1359,7 +1359,7 @@ namespace QuabeNix
             pair.reset();
             dark_factor = 255;
             skyState = 0;
-            boardState = 0;
+            boardState = BOARD.STATE_READY_FOR_NEW_PAIR;
         }
 
         public override void Update(GameTime gameTime, bool otherScreenHasFocus, bool coveredByOtherScreen)
@@ -1631,11 +1631,11 @@ namespace QuabeNix
                     // the chain, resets cascades and goes back to state 0.
                     switch (boardState)
                     {
-                        case 0:
+                        case BOARD.STATE_READY_FOR_NEW_PAIR:
                             chooseNextBalls();
-                            boardState = 2;
+                            boardState = BOARD.STATE_GEMS_DROPPING;
                             break;
-                        case 2:
+                        case BOARD.STATE_GEMS_DROPPING:
                             if (pair.IsIdle)
                             {
                                 // Only the last stone's Landed value decides the state, unless an
@@ -1644,26 +1644,26 @@ namespace QuabeNix
                                 {
                                     if (p.Landed == false)
                                     {
-                                        boardState = 2;
+                                        boardState = BOARD.STATE_GEMS_DROPPING;
                                         break;
                                     }
                                     else
-                                        boardState = 1;
+                                        boardState = BOARD.STATE_NEEDS_CHECK;
                                 }
                                 if (puyoList.Count == 0)
-                                    boardState = 1;
+                                    boardState = BOARD.STATE_NEEDS_CHECK;
                             }
                             break;
-                        case 1:
+                        case BOARD.STATE_NEEDS_CHECK:
                             if (!checkForCombos())
                             {
-                                boardState = 0;
+                                boardState = BOARD.STATE_READY_FOR_NEW_PAIR;
                                 // cascades counts removal passes within one chain and has to start
                                 // again at 0 for the next pair.
                                 cascades = 0;
                             }
                             else
-                                boardState = 2;
+                                boardState = BOARD.STATE_GEMS_DROPPING;
                             break;
                     }
 
@@ -1707,7 +1707,7 @@ namespace QuabeNix
                                     // The 26 gem never lands in the grid. It removes every stone
                                     // of the colour directly under it. On the bottom row (j = 0)
                                     // there is nothing under it and it just vanishes.
-                                    case 26:
+                                    case COLORS.FLASH:
                                         MusicManager.Play("SFX_flash");
                                         if (j > 0)
                                         {
@@ -1715,7 +1715,7 @@ namespace QuabeNix
                                             combo = true;
                                         }
                                         break;
-                                    case 27:
+                                    case COLORS.BOMB:
                                         // The 27 gem confirms the 3x3 block around where it
                                         // landed. It is never stored, and removeCombos clears the
                                         // block on this same frame.
@@ -1752,35 +1752,35 @@ namespace QuabeNix
                 {
                     switch (P2boardState)
                     {
-                        case 0:
+                        case BOARD.STATE_READY_FOR_NEW_PAIR:
                             chooseNextBallsP2();
-                            P2boardState = 2;
+                            P2boardState = BOARD.STATE_GEMS_DROPPING;
                             break;
-                        case 2:
+                        case BOARD.STATE_GEMS_DROPPING:
                             if (P2pair.IsIdle)
                             {
                                 foreach (Puyo p in P2puyoList)
                                 {
                                     if (p.Landed == false)
                                     {
-                                        P2boardState = 2;
+                                        P2boardState = BOARD.STATE_GEMS_DROPPING;
                                         break;
                                     }
                                     else
-                                        P2boardState = 1;
+                                        P2boardState = BOARD.STATE_NEEDS_CHECK;
                                 }
                                 if (P2puyoList.Count == 0)
-                                    P2boardState = 1;
+                                    P2boardState = BOARD.STATE_NEEDS_CHECK;
                             }
                             break;
-                        case 1:
+                        case BOARD.STATE_NEEDS_CHECK:
                             if (!checkForCombosP2())
                             {
-                                P2boardState = 0;
+                                P2boardState = BOARD.STATE_READY_FOR_NEW_PAIR;
                                 P2cascades = 0;
                             }
                             else
-                                P2boardState = 2;
+                                P2boardState = BOARD.STATE_GEMS_DROPPING;
                             break;
                     }
 
@@ -1810,7 +1810,7 @@ namespace QuabeNix
                                 MusicManager.Play("SFX_land");
                                 switch (p.color_type)
                                 {
-                                    case 26:
+                                    case COLORS.FLASH:
                                         MusicManager.Play("SFX_flash");
                                         if (j > 0)
                                         {
@@ -1822,7 +1822,7 @@ namespace QuabeNix
                                         else
                                             ActorManager.explosion(p.Position, -Vector2.UnitY * 10, 5);
                                         break;
-                                    case 27:
+                                    case COLORS.BOMB:
                                         bombExplodeP2(i, j);
                                         MusicManager.Play("SFX_expl");
                                         combo = true;
@@ -2036,7 +2036,7 @@ namespace QuabeNix
                         ScreenManager.AddScreen(new IGMenuScreen(this), secondPlayer);
                 }
 
-                if (input.isNewDirectionalRight(0, ControllingPlayer, out playerIndex))
+                if (input.isNewDirectionalRight(DIRECTION.UP, ControllingPlayer, out playerIndex))
                 {
                     if (PLAY_AS_DINOS)
                     {
@@ -2051,7 +2051,7 @@ namespace QuabeNix
                             spawnPoint.Y -= 90;
                 }
 
-                if (input.isNewDirectionalRight(2, ControllingPlayer, out playerIndex))
+                if (input.isNewDirectionalRight(DIRECTION.DOWN, ControllingPlayer, out playerIndex))
                 {
                     if (PLAY_AS_DINOS)
                     {
@@ -2063,8 +2063,8 @@ namespace QuabeNix
                             spawnPoint.Y += 90;
                 }
 
-                if (input.isNewDirectional(3, ControllingPlayer, out playerIndex) ||
-                    input.IsRepeatingDirectional(3, ControllingPlayer, out playerIndex))
+                if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out playerIndex) ||
+                    input.IsRepeatingDirectional(DIRECTION.LEFT, ControllingPlayer, out playerIndex))
                 {
                     if (PLAY_AS_DINOS)
                     {
@@ -2087,8 +2087,8 @@ namespace QuabeNix
                             }
                 }
 
-                if (input.isNewDirectional(1, ControllingPlayer, out playerIndex) ||
-                   input.IsRepeatingDirectional(1, ControllingPlayer, out playerIndex))
+                if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out playerIndex) ||
+                   input.IsRepeatingDirectional(DIRECTION.RIGHT, ControllingPlayer, out playerIndex))
                 {
                     if (PLAY_AS_DINOS)
                     {
@@ -2109,8 +2109,8 @@ namespace QuabeNix
                 }
 
                 if (input.IsNewButtonPress(Buttons.A, ControllingPlayer, out playerIndex) ||
-                    input.isNewDirectional(0, ControllingPlayer, out playerIndex) ||
-                    input.IsRepeatingDirectional(0, ControllingPlayer, out playerIndex))
+                    input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out playerIndex) ||
+                    input.IsRepeatingDirectional(DIRECTION.UP, ControllingPlayer, out playerIndex))
                 {
                     if (PLAY_AS_DINOS)
                         try
@@ -2202,7 +2202,7 @@ namespace QuabeNix
                 {
                     // Holding down gives a soft drop at speed 7 plus the time bonus, but only
                     // while the cells below both halves are empty.
-                    if (input.isDirectional(2, ControllingPlayer, out playerIndex)
+                    if (input.isDirectional(DIRECTION.DOWN, ControllingPlayer, out playerIndex)
                         && playfield[(int)(pair.Position.X / 50), 10 - (int)(pair.Position.Y / 50)] == -1
                         && playfield[(int)((pair.Position.X + pair.rightOffset.X) / 50), 10 - (int)((pair.Position.Y + pair.rightOffset.Y) / 50)] == -1)
                     {
@@ -2224,16 +2224,16 @@ namespace QuabeNix
                 // rules as player one.
                 if (VS)
                 {
-                    if (input.isNewDirectionalRight(0, secondPlayer, out playerIndex))
+                    if (input.isNewDirectionalRight(DIRECTION.UP, secondPlayer, out playerIndex))
                         if (P2spawnPoint.Y > 360)
                             P2spawnPoint.Y -= 90;
 
-                    if (input.isNewDirectionalRight(2, secondPlayer, out playerIndex))
+                    if (input.isNewDirectionalRight(DIRECTION.DOWN, secondPlayer, out playerIndex))
                         if (P2spawnPoint.Y < 630)
                             P2spawnPoint.Y += 90;
 
-                    if (input.isNewDirectional(3, secondPlayer, out playerIndex) ||
-                        input.IsRepeatingDirectional(3, secondPlayer, out playerIndex))
+                    if (input.isNewDirectional(DIRECTION.LEFT, secondPlayer, out playerIndex) ||
+                        input.IsRepeatingDirectional(DIRECTION.LEFT, secondPlayer, out playerIndex))
                     {
                         if (!P2pair.IsIdle && P2pair.Position.X >= 50 && P2pair.Position.X + P2pair.rightOffset.X >= 50 && P2playfield[(int)P2pair.Position.X / 50 - 1, 10 - (int)P2pair.Position.Y / 50] == -1)
                             if (P2playfield[(int)(P2pair.Position.X + P2pair.rightOffset.X) / 50 - 1, 10 - (int)(P2pair.Position.Y + P2pair.rightOffset.Y) / 50] == -1)
@@ -2243,8 +2243,8 @@ namespace QuabeNix
                             }
                     }
 
-                    if (input.isNewDirectional(1, secondPlayer, out playerIndex) ||
-                        input.IsRepeatingDirectional(1, secondPlayer, out playerIndex))
+                    if (input.isNewDirectional(DIRECTION.RIGHT, secondPlayer, out playerIndex) ||
+                        input.IsRepeatingDirectional(DIRECTION.RIGHT, secondPlayer, out playerIndex))
                     {
                         if (!P2pair.IsIdle && P2pair.Position.X < 250 && P2pair.Position.X + P2pair.rightOffset.X < 250 && P2playfield[1 + (int)P2pair.Position.X / 50, 10 - (int)P2pair.Position.Y / 50] == -1)
                             if (P2playfield[(int)(P2pair.Position.X + P2pair.rightOffset.X) / 50 + 1, 10 - (int)(P2pair.Position.Y + P2pair.rightOffset.Y) / 50] == -1)
@@ -2256,8 +2256,8 @@ namespace QuabeNix
                     }
 
                     if (input.IsNewButtonPress(Buttons.A, secondPlayer, out playerIndex) ||
-                        input.isNewDirectional(0, secondPlayer, out playerIndex) ||
-                        input.IsRepeatingDirectional(0, secondPlayer, out playerIndex))
+                        input.isNewDirectional(DIRECTION.UP, secondPlayer, out playerIndex) ||
+                        input.IsRepeatingDirectional(DIRECTION.UP, secondPlayer, out playerIndex))
                     {
                         try
                         {
@@ -2300,7 +2300,7 @@ namespace QuabeNix
 
                     try
                     {
-                        if (input.isDirectional(2, secondPlayer, out playerIndex)
+                        if (input.isDirectional(DIRECTION.DOWN, secondPlayer, out playerIndex)
                             && P2playfield[(int)(P2pair.Position.X / 50), 10 - (int)(P2pair.Position.Y / 50)] == -1
                             && P2playfield[(int)((P2pair.Position.X + P2pair.rightOffset.X) / 50), 10 - (int)((P2pair.Position.Y + P2pair.rightOffset.Y) / 50)] == -1)
                         {
@@ -2690,13 +2690,13 @@ namespace QuabeNix
                                     else
                                         switch (nextPairLeft)
                                         {
-                                            case 25:
+                                            case COLORS.MULTI:
                                                 spriteBatch.Draw(a_multi.texture, new Vector2(375, 70), a_multi.getCurrentModuleRect(puyoFrame % a_multi.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 26:
+                                            case COLORS.FLASH:
                                                 spriteBatch.Draw(a_flash.texture, new Vector2(375, 70), a_flash.getCurrentModuleRect(puyoFrame % a_flash.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 27:
+                                            case COLORS.BOMB:
                                                 spriteBatch.Draw(a_bomb.texture, new Vector2(375, 70), a_bomb.getCurrentModuleRect(puyoFrame % a_bomb.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
                                         }
@@ -2706,13 +2706,13 @@ namespace QuabeNix
                                     else
                                         switch (nextPairRight)
                                         {
-                                            case 25:
+                                            case COLORS.MULTI:
                                                 spriteBatch.Draw(a_multi.texture, new Vector2(375, 120), a_multi.getCurrentModuleRect(puyoFrame % a_multi.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 26:
+                                            case COLORS.FLASH:
                                                 spriteBatch.Draw(a_flash.texture, new Vector2(375, 120), a_flash.getCurrentModuleRect(puyoFrame % a_flash.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 27:
+                                            case COLORS.BOMB:
                                                 spriteBatch.Draw(a_bomb.texture, new Vector2(375, 120), a_bomb.getCurrentModuleRect(puyoFrame % a_bomb.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
                                         }
@@ -2746,13 +2746,13 @@ namespace QuabeNix
                                     else
                                         switch (P2nextPairLeft)
                                         {
-                                            case 25:
+                                            case COLORS.MULTI:
                                                 spriteBatch.Draw(a_multi.texture, new Vector2(847, 70), a_multi.getCurrentModuleRect(puyoFrame % a_multi.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 26:
+                                            case COLORS.FLASH:
                                                 spriteBatch.Draw(a_flash.texture, new Vector2(847, 70), a_flash.getCurrentModuleRect(puyoFrame % a_flash.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 27:
+                                            case COLORS.BOMB:
                                                 spriteBatch.Draw(a_bomb.texture, new Vector2(847, 70), a_bomb.getCurrentModuleRect(puyoFrame % a_bomb.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
                                         }
@@ -2762,13 +2762,13 @@ namespace QuabeNix
                                     else
                                         switch (P2nextPairRight)
                                         {
-                                            case 25:
+                                            case COLORS.MULTI:
                                                 spriteBatch.Draw(a_multi.texture, new Vector2(847, 120), a_multi.getCurrentModuleRect(puyoFrame % a_multi.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 26:
+                                            case COLORS.FLASH:
                                                 spriteBatch.Draw(a_flash.texture, new Vector2(847, 120), a_flash.getCurrentModuleRect(puyoFrame % a_flash.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
-                                            case 27:
+                                            case COLORS.BOMB:
                                                 spriteBatch.Draw(a_bomb.texture, new Vector2(847, 120), a_bomb.getCurrentModuleRect(puyoFrame % a_bomb.count), Color.White, 0, Vector2.Zero, 1, 0, 0);
                                                 break;
                                         }
