@@ -169,7 +169,7 @@ namespace QuabeNix
         {
             switch (dinoToSpawn)
             {
-                case 9:
+                case (int)DINO_NAME.ICTHIOSTEGA:
                     // On water lanes, type 9 swaps the caller's animations for the water walk and
                     // attack set.
                     if (ActorManager.getDinoLaneTerrain(pos.Y) == LANE_TYPE.WATER)
@@ -177,35 +177,35 @@ namespace QuabeNix
                     else
                         enemies.Add(new Dino(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 13:
+                case (int)DINO_NAME.BEIPIASAURUS:
                     enemies.Add(new Beipiosaurus(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 14:
+                case (int)DINO_NAME.DIMORPHODON:
                     enemies.Add(new Dimorphodon(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2, PuyoScreen.a_dimoAirWalk, PuyoScreen.a_dimoAirAttack));
                     break;
-                case 8:
+                case (int)DINO_NAME.EUOPLOCEPHALUS:
                     enemies.Add(new Euoplocephalus(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 1:
+                case (int)DINO_NAME.PATASAUTOLOPHUS:
                     enemies.Add(new Patasautolophus(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 12:
+                case (int)DINO_NAME.ICTHYOSAUR:
                     enemies.Add(new Dino(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 6:
+                case (int)DINO_NAME.DILOPHOSAURUS:
                     enemies.Add(new Dilophosaurus(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 5:
+                case (int)DINO_NAME.PTERODACTYL:
                     // Types 5 and 10 ignore pos and always spawn at (1280, 160).
                     enemies.Add(new Dino(new Vector2(1280, 160), Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 10:
+                case (int)DINO_NAME.PTERODON:
                     enemies.Add(new Pterodon(new Vector2(1280, 160), Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 11:
+                case (int)DINO_NAME.MASTODON:
                     enemies.Add(new Mastodon(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
-                case 16:
+                case (int)DINO_NAME.QUETZALCOATLUS:
                     enemies.Add(new Quetzalcoatlus(pos, Vector2.UnitX * STATS.DINO_SPEED[dinoToSpawn], dinoToSpawn, anim, anim2));
                     break;
                 default:
@@ -391,62 +391,61 @@ namespace QuabeNix
         {
             switch (type)
             {
-                case 10:
+                case (int)HUMAN_NAME.BANANAPULT:
                     unitsToAdd.Add(new BananaPult(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 12:
+                case (int)HUMAN_NAME.RAFT:
                     unitsToAdd.Add(new Raft(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 8:
+                case (int)HUMAN_NAME.TRAP_BUILDER:
                     unitsToAdd.Add(new TrapBuilder(pos, Vector2.UnitX, type, anim, anim2, PuyoScreen.a_buildTrap, strength));
                     break;
-                case 16:
+                case (int)HUMAN_NAME.BEAST_MASTER:
                     unitsToAdd.Add(new BeastMaster(pos, Vector2.UnitX, type, anim, anim2, PuyoScreen.a_riding, strength));
                     break;
-                case 11:
+                case (int)HUMAN_NAME.BOULDER:
                     // Type 11 ignores strength and always uses 100.
                     unitsToAdd.Add(new Projectile(pos, Vector2.UnitX, type, anim, anim2, 100));
                     break;
-                case 6:
+                case (int)HUMAN_NAME.SLINGSHOT:
                     unitsToAdd.Add(new SlingShot(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 17:
+                case (int)HUMAN_NAME.RAIN_DANCER:
                     unitsToAdd.Add(new RainDancer(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 5:
+                case (int)HUMAN_NAME.ORNITHOPTER:
                     // Type 5 keeps pos.X but is forced to y 160, matching the fixed enemy spawn
                     // for types 5 and 10.
                     unitsToAdd.Add(new Human(new Vector2(pos.X, 160), Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 15:
+                case (int)HUMAN_NAME.COCO_PULT:
                     unitsToAdd.Add(new CoconutOpult(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 2:
+                case (int)HUMAN_NAME.CHEFF:
                     unitsToAdd.Add(new Cook(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 18:
+                case (int)HUMAN_NAME.FOOD_PILE:
                     unitsToAdd.Add(new Food(pos, Vector2.Zero, type, anim, anim2, strength));
                     break;
-                case 21:
+                case (int)HUMAN_NAME.TRAP:
                     unitsToAdd.Add(new Trap(pos, Vector2.Zero, type, anim, anim2, strength));
                     break;
-                case 3:
+                case (int)HUMAN_NAME.JAVALINER:
                     unitsToAdd.Add(new Javaliner(pos, Vector2.UnitX, type, anim, anim2, new Animation(8, 6, 44, 30, PuyoScreen.javalinerw), new Animation(4, 4, 16, 30, PuyoScreen.javalinera), strength));
                     break;
-                case 13:
-                    // The literal 13 equals type at this point.
-                    unitsToAdd.Add(new Medic(pos, Vector2.UnitX, 13, anim, anim2, strength));
+                case (int)HUMAN_NAME.MEDIC:
+                    unitsToAdd.Add(new Medic(pos, Vector2.UnitX, type, anim, anim2, strength));
                     break;
-                case 19:
+                case (int)HUMAN_NAME.STONE:
                     unitsToAdd.Add(new Projectile(pos, Vector2.UnitX * 5f, type, anim, anim2, strength));//CAVEMANFIREBALL
                     break;
-                case 23:
+                case (int)HUMAN_NAME.BANANA:
                     unitsToAdd.Add(new Projectile(pos, Vector2.UnitX * 10f, type, anim, anim2, strength));//ogrefirestick
                     break;
-                case 22:
+                case (int)HUMAN_NAME.COCO:
                     unitsToAdd.Add(new Projectile(pos, Vector2.UnitX * 6.25f, type, anim, anim2, strength));//beastmaster beamslam
                     break;
-                case 20:
+                case (int)HUMAN_NAME.JAVELIN:
                     unitsToAdd.Add(new Projectile(pos + Vector2.UnitX * 50, Vector2.UnitX * 5, type, anim, anim2, strength));//dog rocket
                     break;
                 default:
