@@ -157,24 +157,24 @@ namespace QuabeNix
 
             // Direction codes 0 to 3 match arrow.type. Draw rotates each arrow by type times 90
             // degrees.
-            if (input.isNewDirectional(0, ControllingPlayer, out pi))
-                checkForMatch(true, 0);
-            if (input.isNewDirectional(2, ControllingPlayer, out pi))
-                checkForMatch(true, 2);
-            if (input.isNewDirectional(3, ControllingPlayer, out pi))
-                checkForMatch(true, 3);
-            if (input.isNewDirectional(1, ControllingPlayer, out pi))
-                checkForMatch(true, 1);
+            if (input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi))
+                checkForMatch(true, DIRECTION.UP);
+            if (input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi))
+                checkForMatch(true, DIRECTION.DOWN);
+            if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
+                checkForMatch(true, DIRECTION.LEFT);
+            if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
+                checkForMatch(true, DIRECTION.RIGHT);
 
 
-            if (input.isNewDirectionalRight(0, ControllingPlayer, out pi))
-                checkForMatch(false, 0);
-            if (input.isNewDirectionalRight(2, ControllingPlayer, out pi))
-                checkForMatch(false, 2);
-            if (input.isNewDirectionalRight(3, ControllingPlayer, out pi))
-                checkForMatch(false, 3);
-            if (input.isNewDirectionalRight(1, ControllingPlayer, out pi))
-                checkForMatch(false, 1);
+            if (input.isNewDirectionalRight(DIRECTION.UP, ControllingPlayer, out pi))
+                checkForMatch(false, DIRECTION.UP);
+            if (input.isNewDirectionalRight(DIRECTION.DOWN, ControllingPlayer, out pi))
+                checkForMatch(false, DIRECTION.DOWN);
+            if (input.isNewDirectionalRight(DIRECTION.LEFT, ControllingPlayer, out pi))
+                checkForMatch(false, DIRECTION.LEFT);
+            if (input.isNewDirectionalRight(DIRECTION.RIGHT, ControllingPlayer, out pi))
+                checkForMatch(false, DIRECTION.RIGHT);
             
 
             base.HandleInput(input);
@@ -194,16 +194,16 @@ namespace QuabeNix
                     {
                         // The test runs before the direction check, so this field keeps the
                         // distance of the last arrow checked even when no hit occurs.
-                        accuracy = Math.Abs(a.positionY - 360);
+                        accuracy = Math.Abs(a.positionY - PUMP_IT_MINI_GAME.TARGET_LINE);
 
-                        if (accuracy < 50f && dir == a.type)
+                        if (accuracy < PUMP_IT_MINI_GAME.THRESHHOLD && dir == a.type)
                         {
                             a.isIdle = true;
-                            Score.levelScore += 20;
+                            Score.levelScore += PUMP_IT_MINI_GAME.SCORE_CORRECT_MOVE;
                             streak++;
                             
                             // Green under 10 px, yellow under 30 px, red under 50 px.
-                            ActorManager.explosion(new Vector2(960, 360), -20f *Vector2.UnitY, 100, accuracy < 10 ? Color.Green : accuracy < 30 ? Color.Yellow : Color.Red); 
+                            ActorManager.explosion(new Vector2(PUMP_IT_MINI_GAME.LEFT_COLUMN, PUMP_IT_MINI_GAME.TARGET_LINE), -20f *Vector2.UnitY, 100, accuracy < 10 ? Color.Green : accuracy < 30 ? Color.Yellow : Color.Red); 
                             hitSomething = true;
                             break;
                         }
@@ -216,17 +216,17 @@ namespace QuabeNix
                 {
                     if (!a.isIdle)
                     {
-                        accuracy = Math.Abs(a.positionY - 360);
+                        accuracy = Math.Abs(a.positionY - PUMP_IT_MINI_GAME.TARGET_LINE);
 
-                        if (accuracy < 50f && dir == a.type)
+                        if (accuracy < PUMP_IT_MINI_GAME.THRESHHOLD && dir == a.type)
                         {
                             a.isIdle = true;
-                            Score.levelScore += 20;
+                            Score.levelScore += PUMP_IT_MINI_GAME.SCORE_CORRECT_MOVE;
                             streak++;
 
                             // The colour goes linearly from red at a perfect hit toward green as
                             // accuracy grows. For example, accuracy 25 gives (0.5, 0.5, 0).
-                            ActorManager.explosion(new Vector2(1120, 360), -20f * Vector2.UnitY, 100, new Color(1f - accuracy / 50f, accuracy / 50f, 0) );
+                            ActorManager.explosion(new Vector2(PUMP_IT_MINI_GAME.RIGHT_COLUMN, PUMP_IT_MINI_GAME.TARGET_LINE), -20f * Vector2.UnitY, 100, new Color(1f - accuracy / 50f, accuracy / 50f, 0) );
                             hitSomething = true;
                             
                             break;
@@ -237,7 +237,7 @@ namespace QuabeNix
 
             if (!hitSomething)
             {
-                Score.levelScore += -10;
+                Score.levelScore += PUMP_IT_MINI_GAME.SCORE_WRONG_MOVE;
                 streak = 0;
             }
         }
@@ -291,7 +291,7 @@ namespace QuabeNix
                             {
                                 a.isIdle = true;
 
-                                Score.levelScore -= 5;
+                                Score.levelScore += PUMP_IT_MINI_GAME.SCORE_MISS;
                                 streak = 0;
                             }
                             // The arrow is already idle once it passes 410, so this extra check
@@ -310,7 +310,7 @@ namespace QuabeNix
                             {
                                 a.isIdle = true;
 
-                                Score.levelScore -= 5;
+                                Score.levelScore += PUMP_IT_MINI_GAME.SCORE_MISS;
                                 streak = 0;
                             }
                             if (a.positionY > 720)
@@ -377,13 +377,13 @@ namespace QuabeNix
             foreach(arrow a in leftList)
             {
                 if (!a.isIdle)
-                    spriteBatch.Draw(t_arrow, new Vector2(960, a.positionY), a_arrow.getCurrentModuleRect(fireAnimFrame), Color.White, (float)( Math.PI / 2 *((double)a.type) ), new Vector2((a_arrow.getModuleWidth() / 2), (a_arrow.getModuleHeight() / 2)), 1f, SpriteEffects.None, 0.0f);
+                    spriteBatch.Draw(t_arrow, new Vector2(PUMP_IT_MINI_GAME.LEFT_COLUMN, a.positionY), a_arrow.getCurrentModuleRect(fireAnimFrame), Color.White, (float)(Math.PI / 2 * a.type), new Vector2((a_arrow.getModuleWidth() / 2), (a_arrow.getModuleHeight() / 2)), 1f, SpriteEffects.None, 0.0f);
             }
 
             foreach(arrow a in rightList)
             {
                 if (!a.isIdle)
-                    spriteBatch.Draw(t_arrow, new Vector2(960 + 160, a.positionY), a_arrow.getCurrentModuleRect(fireAnimFrame), Color.White, (float)(Math.PI / 2 * ((double)a.type) ), new Vector2((a_arrow.getModuleWidth() / 2), (a_arrow.getModuleHeight() / 2)), 1f, SpriteEffects.None, 0.0f);
+                    spriteBatch.Draw(t_arrow, new Vector2(PUMP_IT_MINI_GAME.RIGHT_COLUMN, a.positionY), a_arrow.getCurrentModuleRect(fireAnimFrame), Color.White, (float)(Math.PI / 2 * a.type), new Vector2((a_arrow.getModuleWidth() / 2), (a_arrow.getModuleHeight() / 2)), 1f, SpriteEffects.None, 0.0f);
             }
             spriteBatch.End();
 
