@@ -41,7 +41,7 @@ namespace QuabeNix
         /// <summary>
         /// Starts at the spawn threshold, so the first dino appears on the first Update.
         /// </summary>
-        int spawnTimer = 2500;
+        int spawnTimer = SHOOTGAME.SPAWN_DELAY;
         Vector2 slingPos, targetSlingPos;
         Vector2 rubberBand1Pos, rubberBand2Pos, patchPosition;
         /// <summary>
@@ -340,7 +340,7 @@ namespace QuabeNix
                 if (!a.IsIdle)
                     a.update(gameTime.ElapsedGameTime.Milliseconds);
             }
-            if (spawnTimer >= 2500)
+            if (spawnTimer >= SHOOTGAME.SPAWN_DELAY)
             {
                 // Each level opens two more dino types. NextRandom(2 * (level + 1)) picks from
                 // index 0 up to 2*level + 1 of the six-entry table. Level 0 can spawn types 0 and

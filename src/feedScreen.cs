@@ -112,7 +112,7 @@ namespace QuabeNix
 
          // Starts half a sprite past the right edge of the 1280-wide screen so the parent slides
          // in, moving left 10 per update.
-         Tipito = new Actor(new Vector2(1280 + a_tipito.getModuleWidth() / 2, 200), -10 * Vector2.UnitX, a_adult);
+         Tipito = new Actor(new Vector2(1280 + a_tipito.getModuleWidth() / 2, FEED_MINI_GAME.TIPITO_HEIGHT), FEED_MINI_GAME.PTERO_SPEED * Vector2.UnitX, a_adult);
 
 
          egg[0] = content.Load<Texture2D>("feedgame/egg0");
@@ -270,10 +270,10 @@ namespace QuabeNix
          if (Tipito.Position.X < -Tipito.Anim.getModuleWidth() || Tipito.Position.Y < 0)
          {
              foodReleased = false;
-            Tipito.Position = new Vector2(1280 + Tipito.Anim.getModuleWidth() / 2, 200);
+            Tipito.Position = new Vector2(1280 + Tipito.Anim.getModuleWidth() / 2, FEED_MINI_GAME.TIPITO_HEIGHT);
 
             Tipito.acceleration = Vector2.Zero;
-            Tipito.velocity = -10 * Vector2.UnitX;
+            Tipito.velocity = FEED_MINI_GAME.PTERO_SPEED * Vector2.UnitX;
          }
 
          foreach (Actor a in foods)
