@@ -36,23 +36,23 @@ namespace QuabeNix
         {
             PlayerIndex pi;
             #region direccionales_y_botones
-            if (input.isNewDirectional(3, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi))
             {
                 // Left and right stop at the row edges without wrapping.
                 if (curItem % posX.Length > 0)
                     curItem--;
             }
-            if (input.isNewDirectional(1, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi))
             {
                 if (curItem % posX.Length < 3)
                     curItem++;
             }
-            if (input.isNewDirectional(0, ControllingPlayer, out pi)|| input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi)|| input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi))
             {
                 if (curItem >= posX.Length)
                     curItem -= posX.Length;
             }
-            if (input.isNewDirectional(2, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi))
             {
                 // Down is allowed only above the last row, so curItem stays within 0 to 11.
                 if (curItem < posX.Length * posY.Length - posX.Length)

@@ -216,27 +216,27 @@ namespace QuabeNix
                 }
 
                 //Move the cursor
-                if (input.isNewDirectional(0, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi))
                 {
                     // Moving up raises curY, since rows count upward from the bottom of the field.
                     if (curY < 5)
                         curY++;
                 }
 
-                if (input.isNewDirectional(2, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi))
                 {
 
                     if (curY > 0)
                         curY--;
                 }
 
-                if (input.isNewDirectional(3, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi))
                 {
                     if (curX > 0)
                         curX--;
                 }
 
-                if (input.isNewDirectional(1, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi))
+                if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi) || input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi))
                 {
                     if (curX < 3)
                         curX++;
