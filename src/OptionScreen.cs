@@ -36,12 +36,12 @@ namespace QuabeNix
         public override void HandleInput(InputState input)
         {
             PlayerIndex pi;
-            if (input.isNewDirectional(0, ControllingPlayer, out pi) || input.IsRepeatingDirectional(0, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.UP, ControllingPlayer, out pi))
             {
                 alpha = 0f;
                 curItem--;
             }
-            if (input.isNewDirectional(2, ControllingPlayer, out pi) || input.IsRepeatingDirectional(2, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.DOWN, ControllingPlayer, out pi))
             {
                 alpha = 0f;
                 curItem++;
@@ -52,7 +52,7 @@ namespace QuabeNix
             if (curItem >= TEXT.OPTIONS.Length)
                 curItem = 0;
 
-            if (input.isNewDirectional(1, ControllingPlayer, out pi) || input.IsRepeatingDirectional(1, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
             {
                 switch (curItem)
                 {
@@ -74,7 +74,7 @@ namespace QuabeNix
                 // Runs after every right press, even on items that change no volume.
                 MusicManager.music.SetVariable("Volume", MusicManager.musicVol);
             }
-            if (input.isNewDirectional(3, ControllingPlayer, out pi) || input.IsRepeatingDirectional(3, ControllingPlayer, out pi))
+            if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
             {
                 switch (curItem)
                 {

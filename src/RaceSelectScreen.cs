@@ -88,7 +88,7 @@ namespace QuabeNix
             // unconfirmed.
             if (secondPlayerFound && ! p1decided)
                 {
-                if (input.isNewDirectional(3, ControllingPlayer, out playerIndex))
+                if (input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out playerIndex))
                 {
                     //esto evita que ambos se pueda pasar a ser dino del mismo bioma
                     if ((targetP1 != 0 || targetP2 != -1) && targetP1 > -1)
@@ -96,7 +96,7 @@ namespace QuabeNix
                         targetP1--;
                     }
                 }
-                if (input.isNewDirectional(1, ControllingPlayer, out playerIndex))
+                if (input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out playerIndex))
                 {
                     //esto evita que ambos se pueda pasar a ser dino del mismo bioma
                     if ((targetP1 != 0 || targetP2 != 1) && targetP1 < 1)
@@ -108,7 +108,7 @@ namespace QuabeNix
 
             if (secondPlayerFound && !p2decided)
             {
-                if (input.isNewDirectional(3, secondPlayer, out playerIndex))
+                if (input.isNewDirectional(DIRECTION.LEFT, secondPlayer, out playerIndex))
                 {
                     //esto evita que ambos se pueda pasar a ser dino del mismo bioma
                     if ((targetP2 != 0 || targetP1 != -1) && targetP2 > -1)
@@ -116,7 +116,7 @@ namespace QuabeNix
                         targetP2--;
                     }
                 }
-                if (input.isNewDirectional(1, secondPlayer, out playerIndex))
+                if (input.isNewDirectional(DIRECTION.RIGHT, secondPlayer, out playerIndex))
                 {
                     //esto evita que ambos se pueda pasar a ser dino del mismo bioma
                     if ((targetP2 != 0 || targetP1 != 1) && targetP2 < 1)

@@ -115,22 +115,22 @@ namespace QuabeNix
             }
             // Faces sit three to a row (slot = row*3 + column), so down and up step by 3 and right
             // and left step by 1.
-            if (input.IsNewButtonPress(Buttons.DPadDown, Human, out pi) || input.isNewDirectional(2, Human, out pi) || input.IsRepeatingDirectional(2, Human, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadDown, Human, out pi) || input.isNewDirectional(DIRECTION.DOWN, Human, out pi) || input.IsRepeatingDirectional(DIRECTION.DOWN, Human, out pi))
             {
                 curHuman += 3;
                 MusicManager.Play("SFX_move_left");
             }
-            if (input.IsNewButtonPress(Buttons.DPadUp, Human, out pi) || input.isNewDirectional(0, Human, out pi) || input.IsRepeatingDirectional(0, Human, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadUp, Human, out pi) || input.isNewDirectional(DIRECTION.UP, Human, out pi) || input.IsRepeatingDirectional(DIRECTION.UP, Human, out pi))
             {
                 curHuman -= 3;
                 MusicManager.Play("SFX_move_right");
             }
-            if (input.IsNewButtonPress(Buttons.DPadRight, Human, out pi) || input.isNewDirectional(1, Human, out pi) || input.IsRepeatingDirectional(1, Human, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadRight, Human, out pi) || input.isNewDirectional(DIRECTION.RIGHT, Human, out pi) || input.IsRepeatingDirectional(DIRECTION.RIGHT, Human, out pi))
             {
                 curHuman += 1;
                 MusicManager.Play("SFX_move_right");
             }
-            if (input.IsNewButtonPress(Buttons.DPadLeft, Human, out pi) || input.isNewDirectional(3, Human, out pi) || input.IsRepeatingDirectional(3, Human, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadLeft, Human, out pi) || input.isNewDirectional(DIRECTION.LEFT, Human, out pi) || input.IsRepeatingDirectional(DIRECTION.LEFT, Human, out pi))
             {
                 curHuman -= 1;
                 MusicManager.Play("SFX_move_left");
@@ -208,22 +208,22 @@ namespace QuabeNix
                 else if (!humanDecided)
                     ExitScreen();
             }
-            if (input.IsNewButtonPress(Buttons.DPadDown, Dino, out pi) || input.isNewDirectional(2, Dino, out pi) || input.IsRepeatingDirectional(2, Dino, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadDown, Dino, out pi) || input.isNewDirectional(DIRECTION.DOWN, Dino, out pi) || input.IsRepeatingDirectional(DIRECTION.DOWN, Dino, out pi))
             {
                 curDino += 3;
                 MusicManager.Play("SFX_move_left");
             }
-            if (input.IsNewButtonPress(Buttons.DPadUp, Dino, out pi) || input.isNewDirectional(0, Dino, out pi) || input.IsRepeatingDirectional(0, Dino, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadUp, Dino, out pi) || input.isNewDirectional(DIRECTION.UP, Dino, out pi) || input.IsRepeatingDirectional(DIRECTION.UP, Dino, out pi))
             {
                 curDino -= 3;
                 MusicManager.Play("SFX_move_right");
             }
-            if (input.IsNewButtonPress(Buttons.DPadRight, Dino, out pi) || input.isNewDirectional(1, Dino, out pi) || input.IsRepeatingDirectional(1, Dino, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadRight, Dino, out pi) || input.isNewDirectional(DIRECTION.RIGHT, Dino, out pi) || input.IsRepeatingDirectional(DIRECTION.RIGHT, Dino, out pi))
             {
                 curDino += 1;
                 MusicManager.Play("SFX_move_right");
             }
-            if (input.IsNewButtonPress(Buttons.DPadLeft, Dino, out pi) || input.isNewDirectional(3, Dino, out pi) || input.IsRepeatingDirectional(3, Dino, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadLeft, Dino, out pi) || input.isNewDirectional(DIRECTION.LEFT, Dino, out pi) || input.IsRepeatingDirectional(DIRECTION.LEFT, Dino, out pi))
             {
                 curDino -= 1;
                 MusicManager.Play("SFX_move_left");

@@ -104,8 +104,8 @@ namespace QuabeNix
             ExitScreen();
          }
          if (input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi) ||
-               input.isNewDirectional(2, ControllingPlayer, out pi) ||
-               input.IsRepeatingDirectional(2, ControllingPlayer, out pi))
+               input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi) ||
+               input.IsRepeatingDirectional(DIRECTION.DOWN, ControllingPlayer, out pi))
          {
             MusicManager.Play("SFX_move_left");
             // Moving down or up steps by 3 because the grid has three columns per row.
@@ -113,16 +113,16 @@ namespace QuabeNix
          }
 
          if (input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi) ||
-            input.isNewDirectional(0, ControllingPlayer, out pi) ||
-            input.IsRepeatingDirectional(0, ControllingPlayer, out pi))
+            input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi) ||
+            input.IsRepeatingDirectional(DIRECTION.UP, ControllingPlayer, out pi))
          {
             MusicManager.Play("SFX_move_right");
             curItem -= 3;
          }
 
          if (input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi) ||
-               input.isNewDirectional(1, ControllingPlayer, out pi) ||
-               input.IsRepeatingDirectional(1, ControllingPlayer, out pi))
+               input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi) ||
+               input.IsRepeatingDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
          {
             MusicManager.Play("SFX_move_right");
             curItem += 1;
@@ -130,8 +130,8 @@ namespace QuabeNix
 
 
          if (input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi) ||
-               input.isNewDirectional(3, ControllingPlayer, out pi) ||
-               input.IsRepeatingDirectional(3, ControllingPlayer, out pi))
+               input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) ||
+               input.IsRepeatingDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
          {
             MusicManager.Play("SFX_move_left");
             curItem -= 1;

@@ -85,23 +85,23 @@ namespace QuabeNix
 
             // Up and down move one grid row, which is three items, because the cells are numbered
             // row * 3 + column.
-            if (input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi) || input.isNewDirectional(2, ControllingPlayer, out pi)||input.IsRepeatingDirectional(2,ControllingPlayer,out pi))
+            if (input.IsNewButtonPress(Buttons.DPadDown, ControllingPlayer, out pi) || input.isNewDirectional(DIRECTION.DOWN, ControllingPlayer, out pi)||input.IsRepeatingDirectional(DIRECTION.DOWN,ControllingPlayer,out pi))
             {
                 MusicManager.Play("SFX_move_left");
                 curItem+=3;
             }
-            if (input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi) || input.isNewDirectional(0, ControllingPlayer, out pi) || input.IsRepeatingDirectional(0, ControllingPlayer, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadUp, ControllingPlayer, out pi) || input.isNewDirectional(DIRECTION.UP, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.UP, ControllingPlayer, out pi))
             {
                 MusicManager.Play("SFX_move_right");
                 curItem-=3;
             }
 
-            if (input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi) || input.isNewDirectional(1, ControllingPlayer, out pi)|| input.IsRepeatingDirectional(1, ControllingPlayer, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadRight, ControllingPlayer, out pi) || input.isNewDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi)|| input.IsRepeatingDirectional(DIRECTION.RIGHT, ControllingPlayer, out pi))
             {
                 curItem++;
                 MusicManager.Play("SFX_move_right");
             }
-            if (input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi) || input.isNewDirectional(3, ControllingPlayer, out pi) || input.IsRepeatingDirectional(3, ControllingPlayer, out pi))
+            if (input.IsNewButtonPress(Buttons.DPadLeft, ControllingPlayer, out pi) || input.isNewDirectional(DIRECTION.LEFT, ControllingPlayer, out pi) || input.IsRepeatingDirectional(DIRECTION.LEFT, ControllingPlayer, out pi))
             {
                 curItem--;
                 MusicManager.Play("SFX_move_left");
